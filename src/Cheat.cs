@@ -1,6 +1,5 @@
 using JsonFx.Json;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 public class Cheat : MonoBehaviour
 {

@@ -1,14 +1,10 @@
-using Kakera;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using DG.Tweening;
-using Facebook.Unity;
-using GoogleMobileAds.Api;
 using UnityEngine;
-using UnityEngine.Purchasing;
 
 public class GameManager : MonoBehaviour
 {
@@ -172,7 +168,7 @@ public class GameManager : MonoBehaviour
         }
         else
         {
-            Singleton<TableDataManager>.Instance.currentLanguage = (TableDataManager.Language) SecurityPlayerPrefs.GetInt("CurrenLanguage", 0);
+            Singleton<TableDataManager>.Instance.currentLanguage = (TableDataManager.LOCALIZE_DATA_TYPE) SecurityPlayerPrefs.GetInt("CurrenLanguage", 0);
         }
 
         // The localizing table is loaded after currentLanguage is set so text comes out in the
@@ -197,12 +193,17 @@ public class GameManager : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Host asked for the network time; a setting so a local time server can stand in.
+    /// </summary>
+    public static string NtpServer = "time3.google.com";
+
     //--------------------
     static public DateTime GetNetworkTime()
     {
         try
         {
-            const string ntpServer = "time3.google.com";
+            string ntpServer = NtpServer;
 
             // NTP message size - 16 bytes of the digest (RFC 2030)
             var ntpData = new byte[48];

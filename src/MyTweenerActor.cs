@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using DG.Tweening.Plugins.Options;
 using DG.Tweening;
 
 public class MyTweenerActor : WorldObjectAnimation

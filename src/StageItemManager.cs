@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
-using UnityEngine.UI;
 
 public class StageItemManager : MonoBehaviour
 {
@@ -193,6 +192,11 @@ public class StageItemManager : MonoBehaviour
                             stageItem.gold = Singleton<TableDataManager>.Instance.m_GoldBoxStage.Find((GoldBoxStage r) => r.stage == stageItem.StageNumber + 1).gold;
                             stageItem.GoldBoxSetting();
                             GoldBoxStage.Add(stageItem);
+                        }
+                        if (Singleton<TableDataManager>.Instance.m_GateWayStage.Find((GateWayStage r) => r.stage == stageItem.StageNumber + 1) != null)
+                        {
+                            stageItem.NeedStar = Singleton<TableDataManager>.Instance.m_GateWayStage.Find((GateWayStage r) => r.stage == stageItem.StageNumber + 1).star;
+                            GateWayStage.Add(stageItem);
                         }
                         isStageStar = false;
                         // Stages beyond the current one show the "go" sprite and skip the star and

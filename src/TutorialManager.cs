@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
-using UnityEngine.UI;
 
 /// <summary>
 /// One tutorial page: which stage and page it belongs to, which board cells and UI targets stay

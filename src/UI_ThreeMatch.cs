@@ -173,7 +173,7 @@ public class UI_ThreeMatch : UI_Base
         switch (obj.name)
         {
             case "Pause":
-                if (MatchMgr.m_StepType == STEP_MACHINE.NONE)
+                if (MatchMgr.m_StepType == StepType.Switching)
                 {
                     Popup_Manager.INSTANCE.popup_index = 17;
                     Popup_Manager.INSTANCE.Popup_Push();
@@ -218,13 +218,13 @@ public class UI_ThreeMatch : UI_Base
                 }
                 break;
             case "Button_Start":
-                if (MatchMgr.m_StepType == STEP_MACHINE.NONE)
+                if (MatchMgr.m_StepType == StepType.Switching)
                 {
                     MatchMgr.StartGame();
                 }
                 break;
             case "Button_End":
-                if (MatchMgr.m_StepType == STEP_MACHINE.NONE)
+                if (MatchMgr.m_StepType == StepType.Switching)
                 {
                     MissionManager.Instance.m_FailType = FailType.Limit_Move;
                     MatchMgr.SetMatchState(MatchState.GameFail);
@@ -754,7 +754,7 @@ public class UI_ThreeMatch : UI_Base
     #region CashItem_Method
     public void CashItemSelect(CashItem c_item)
     {
-        if (MatchMgr.m_StepType != STEP_MACHINE.NONE)
+        if (MatchMgr.m_StepType != StepType.Switching)
             return;
         if (SelectCashItem == c_item)
             return;
@@ -870,7 +870,7 @@ public class UI_ThreeMatch : UI_Base
         if (SelectCashItem == CashItem.Lightning)
         {
             // 번개 아이템만, 아이템이 없거나 아이템에 색이 없을 때는 사용 못함
-            if (!board.IsItemExist || (board.m_Item.m_Color == ColorType.NONE))
+            if (!board.IsItemExist || (board.m_Item.m_Color == ColorType.None))
             {
                 return;
             }

@@ -1,0 +1,10 @@
+/// <summary>
+/// Achievement groups of the achievement table.
+/// </summary>
+public enum AchievementType
+{
+    Stage,
+    Star,
+    Combo,
+    Score,
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// A row of Table/BuyGold: a gold pack.
+/// </summary>
+[System.Serializable]
+public class BuyGold
+{
+    public int index;
+    public int gold;
+}

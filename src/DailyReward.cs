@@ -1,0 +1,9 @@
+/// <summary>
+/// A row of Table/DailyReward: the gold of one day's reward.
+/// </summary>
+[System.Serializable]
+public class DailyReward
+{
+    public int index;
+    public int gold;
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Why a match was lost.
+/// </summary>
+public enum FailType
+{
+    None,
+    Limit_Move,
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// A row of Table/FreeBoxReward: the item count of one free box.
+/// </summary>
+[System.Serializable]
+public class FreeBoxReward
+{
+    public int index;
+    public int count;
+}

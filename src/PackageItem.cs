@@ -1,0 +1,9 @@
+/// <summary>
+/// A row of Table/PackageItem: a package's gold.
+/// </summary>
+[System.Serializable]
+public class PackageItem
+{
+    public int index;
+    public int gold;
+}

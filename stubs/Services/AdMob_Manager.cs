@@ -1,0 +1,46 @@
+// Stand-in for the AdMob ads manager: records which ads are shown and prints each call.
+using System;
+
+public class AdMob_Manager
+{
+    public static AdMob_Manager Instance = new AdMob_Manager();
+
+    public bool BannerShown;
+    public bool MediumShown;
+    public int InterstitialCount;
+
+    public void Init_Banner()
+    {
+        Console.WriteLine("[AdMob] banner loaded");
+    }
+
+    public void AdMob_Banner_Show()
+    {
+        BannerShown = true;
+        Console.WriteLine("[AdMob] banner shown");
+    }
+
+    public void AdMob_Banner_Hide()
+    {
+        BannerShown = false;
+        Console.WriteLine("[AdMob] banner hidden");
+    }
+
+    public void AdMob_Medium_Show()
+    {
+        MediumShown = true;
+        Console.WriteLine("[AdMob] medium shown");
+    }
+
+    public void AdMob_Medium_Hide()
+    {
+        MediumShown = false;
+        Console.WriteLine("[AdMob] medium hidden");
+    }
+
+    public void AdMob_Interstitial_Show()
+    {
+        InterstitialCount++;
+        Console.WriteLine("[AdMob] interstitial shown");
+    }
+}
