@@ -64,6 +64,13 @@ public static class Commands
         {
             Labels(gm.m_CrruntUI.gameObject, output);
         }
+        if (gm.m_WorldMap.activeInHierarchy)
+        {
+            foreach (StageItem stage in UnityEngine.Object.FindObjectsOfType<StageItem>().OrderBy(s => s.StageNumber))
+            {
+                output.WriteLine("  " + stage.name + ": " + stage.acquiredStar + " stars, " + stage.m_Button.spriteName + (stage.cgoldbox.gameObject.activeSelf ? ", gold box" : string.Empty));
+            }
+        }
         foreach (GameObject popup in Popup_Manager.INSTANCE.popup_stack)
         {
             if (popup.activeInHierarchy)

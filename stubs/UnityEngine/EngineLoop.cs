@@ -86,9 +86,11 @@ namespace UnityEngine
             s_Behaviours.RemoveAll(b => b.m_Destroyed);
         }
 
-        /// <summary>Destroys every object silently and restarts the clock, tweens, input and invokes.</summary>
+        /// <summary>Destroys every object (OnDisable and OnDestroy run, so static hooks let go) and restarts the clock, tweens, input and invokes.</summary>
         public static void Reset()
         {
+            foreach (GameObject go in s_GameObjects.ToArray())
+                if (!go.m_Destroyed && go.transform.parent == null) DestroyNow(go);
             foreach (GameObject go in s_GameObjects)
             {
                 go.m_Destroyed = true;
