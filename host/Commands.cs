@@ -38,6 +38,9 @@ public static class Commands
             case "touch":
                 Touch(string.Join(" ", words.Skip(1)), output);
                 break;
+            case "type":
+                Find(words[1]).GetComponent<UILabel>().text = string.Join(" ", words.Skip(2));
+                break;
             case "back":
                 Input.PressKey(KeyCode.Escape);
                 EngineLoop.RunFrame();
@@ -64,11 +67,16 @@ public static class Commands
         {
             Labels(gm.m_CrruntUI.gameObject, output);
         }
+        Transform finger = TutorialManager.Instance.Finger.transform;
+        if (finger.gameObject.activeInHierarchy)
+        {
+            output.WriteLine("  finger at " + Mathf.RoundToInt(finger.localPosition.x) + "," + Mathf.RoundToInt(finger.localPosition.y));
+        }
         if (gm.m_WorldMap.activeInHierarchy)
         {
             foreach (StageItem stage in UnityEngine.Object.FindObjectsOfType<StageItem>().OrderBy(s => s.StageNumber))
             {
-                output.WriteLine("  " + stage.name + ": " + stage.acquiredStar + " stars, " + stage.m_Button.spriteName + (stage.cgoldbox.gameObject.activeSelf ? ", gold box" : string.Empty));
+                output.WriteLine("  " + stage.name + ": " + stage.acquiredStar + " stars, " + stage.m_Button.spriteName + (stage.cgoldbox.m_CloseBox.activeInHierarchy ? ", gold box" : string.Empty));
             }
         }
         foreach (GameObject popup in Popup_Manager.INSTANCE.popup_stack)
@@ -142,18 +150,33 @@ public static class Commands
             return;
         }
         GameObject piece = board.m_Item.gameObject;
+        if (Covered(piece))
+        {
+            output.WriteLine("covered by the tutorial at " + x + "," + y);
+            return;
+        }
         piece.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
         if (dir != null)
         {
             int nx = x + (dir == "right" ? 1 : dir == "left" ? -1 : 0);
             int ny = y + (dir == "down" ? 1 : dir == "up" ? -1 : 0);
             Board next = MatchManager.Instance.GetBoard(nx, ny);
-            if (next != null && next.IsItemExist)
+            if (next != null && next.IsItemExist && !Covered(next.m_Item.gameObject))
             {
                 next.m_Item.gameObject.SendMessage("OnMouseEnter", SendMessageOptions.DontRequireReceiver);
             }
         }
         piece.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
+    }
+
+    /// <summary>
+    /// While a tutorial page shows, its dark cover takes the touches of every piece it has not pulled
+    /// in front of it, as the engine's raycast hits the nearest collider.
+    /// </summary>
+    static bool Covered(GameObject piece)
+    {
+        GameObject cover = TutorialManager.Instance.Root;
+        return cover.activeInHierarchy && piece.transform.position.z >= cover.transform.position.z;
     }
 
     /// <summary>
@@ -170,7 +193,12 @@ public static class Commands
             output.WriteLine("no active " + target.Substring(0, Math.Max(dot, 0)));
             return;
         }
-        MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance).First(m => m.Name == target.Substring(dot + 1) && m.GetParameters().Length == (arg == null ? 0 : 1));
+        MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance).FirstOrDefault(m => m.Name == target.Substring(dot + 1) && m.GetParameters().Length == (arg == null ? 0 : 1));
+        if (method == null)
+        {
+            output.WriteLine("no method " + target);
+            return;
+        }
         object[] args = new object[0];
         if (arg != null)
         {

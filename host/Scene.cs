@@ -221,6 +221,11 @@ public static class Scene
         Add<UILabel>("TalkText", tutorial.TalkBox.gameObject);
         Add<UILabel>("NextText", tutorial.Btn_Next);
         Add<UILabel>("SkipText", tutorial.Btn_Skip);
+        // The page's parts live under Root, so hiding Root hides the page.
+        foreach (Component part in new Component[] { tutorial.TalkBox, tutorial.Finger, tutorial.Arrow.transform, tutorial.Btn_Next.transform, tutorial.Btn_Skip.transform, tutorial.Character.transform })
+        {
+            part.transform.SetParent(tutorial.Root.transform, false);
+        }
         tutorial.Root.SetActive(false);
         tutorial.PF_Mask = Add<UIMask>("Mask", s_Prefabs).gameObject;
         tutorial.List_Mask = new List<GameObject>();
@@ -237,7 +242,7 @@ public static class Scene
             new BoardInfo { coordinate = new Vector2(4, 4), touch = true },
         };
         swap.List_MaskTarget = new List<TargetInfo>();
-        swap.List_Seed = new List<ColorType> { ColorType.BLUE, ColorType.YELLOW, ColorType.BLUE };
+        swap.List_Seed = new List<ColorType> { ColorType.YELLOW, ColorType.ORANGE, ColorType.YELLOW };
         TutorialInfo next = Add<TutorialInfo>("Tutorial1_1", tutorial.gameObject);
         next.m_Stage = 1;
         next.m_Page = 1;

@@ -79,6 +79,7 @@ public class MatchManager : MonoBehaviour
         m_MatchState = MatchState.Playing;
         m_StepType = StepType.Switching;
         m_TouchState = TouchState.Switching;
+        m_UIMgr.CashItemSelect(CashItem.None);
         Board.isTutorialSeed = false;
         Board.List_Seed.Clear();
         JellyMon.m_BrustJellyMon = null;

@@ -53,13 +53,17 @@ public class TableDataManager : Singleton<TableDataManager>
 
     /// <summary>
     /// Sets and saves the language for a code ("ko", "en", "ja", "zh_TW", "zh_CN", "de", "fr");
-    /// any other code means English.
+    /// any other code means English. Every open popup fills its labels again in the new language.
     /// </summary>
     public void LocalTextSetting(string code)
     {
         int index = System.Array.IndexOf(m_LanguageCodes, code);
         currentLanguage = index < 0 ? LOCALIZE_DATA_TYPE.ENGLISH : (LOCALIZE_DATA_TYPE)index;
         SecurityPlayerPrefs.SetInt("CurrenLanguage", (int)currentLanguage);
+        foreach (GameObject pop in Popup_Manager.INSTANCE.popup_stack)
+        {
+            pop.SendMessage("Init", SendMessageOptions.DontRequireReceiver);
+        }
     }
 
     /// <summary>The text of an index in the current language; an unknown index gives "".</summary>

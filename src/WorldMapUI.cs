@@ -20,6 +20,8 @@ public class WorldMapUI : UI_Base
 
     public override void StartUI()
     {
+        // Back on the map the daily mission is over: a later retry or replay restarts the stage.
+        GameManager.Instance.m_specialmissionchk = false;
         StageItemManager.Instance.EnterWorldMap();
         StageItemManager.Instance.MyPostionSetting();
         GoldRefresh();

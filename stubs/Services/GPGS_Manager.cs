@@ -27,7 +27,7 @@ public class GPGS_Manager
         Console.WriteLine("[GPGS] achievement " + id + " = " + progress);
     }
 
-    /// <summary>Save writes the game data to the folder; Load reads it back into the game and its PlayerPrefs.</summary>
+    /// <summary>Save writes the game data to the folder; Load reads it back into the game and its PlayerPrefs, when there is one.</summary>
     public void OpenSavedGame(string name, SaveGameType type, bool showUI, LoadingType loading)
     {
         string path = Path.Combine(SaveFolder, name + ".json");
@@ -37,6 +37,10 @@ public class GPGS_Manager
             Directory.CreateDirectory(SaveFolder);
             File.WriteAllText(path, DataManager.Serialize(GameManager.Instance.m_GameData));
             Console.WriteLine("[GPGS] saved game written to " + path);
+        }
+        else if (!File.Exists(path))
+        {
+            Console.WriteLine("[GPGS] no saved game " + name);
         }
         else
         {

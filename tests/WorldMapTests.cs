@@ -1,0 +1,202 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// J6 and J10: the world map's stage buttons, the truck, gold boxes and gateways, and the daily
+/// mission.
+/// </summary>
+public class WorldMapTests
+{
+    /// <summary>
+    /// A second launch on the world map, with the stages before the given one cleared.
+    /// </summary>
+    static GameRun Map(int stage, int stars)
+    {
+        GameRun run = new GameRun();
+        run.Run("wait 5");
+        SecurityPlayerPrefs.SetInt("CurrentStage", stage);
+        SecurityPlayerPrefs.SetInt("MyStar", stars);
+        SecurityPlayerPrefs.SetString("BestStartData", new string('3', stage));
+        run = run.Restart();
+        run.Run("wait 5");
+        return run;
+    }
+
+    /// <summary>
+    /// Taps the stage's button, closes the goals and the tutorial and plays as a player: each turn
+    /// the swap that lines up the most pieces, until the clear popup is up.
+    /// </summary>
+    internal static string Clear(GameRun run, string button)
+    {
+        run.Run(button, "wait 1", "click MissionPop.Click_MissionPop", "wait 1", "click TutorialManager.OnClick_Skip");
+        for (int turn = 0; turn < 40 && MatchManager.Instance.m_MatchState == MatchState.Playing; turn++)
+        {
+            string best = null;
+            int most = 0;
+            for (int y = 0; y < 9; y++)
+            {
+                for (int x = 0; x < 9; x++)
+                {
+                    foreach ((int dx, int dy, string dir) in new[] { (1, 0, "right"), (0, 1, "down") })
+                    {
+                        string[,] b = Board();
+                        if (x + dx > 8 || y + dy > 8)
+                        {
+                            continue;
+                        }
+                        (b[x, y], b[x + dx, y + dy]) = (b[x + dx, y + dy], b[x, y]);
+                        int n = Line(b, x, y) + Line(b, x + dx, y + dy);
+                        if (n > most)
+                        {
+                            most = n;
+                            best = $"press {x} {y} {dir}";
+                        }
+                    }
+                }
+            }
+            run.Run(best, "wait 2");
+        }
+        return run.Run("wait 10", "show");
+    }
+
+    static string[,] Board()
+    {
+        string[,] b = new string[9, 9];
+        for (int y = 0; y < 9; y++)
+        {
+            for (int x = 0; x < 9; x++)
+            {
+                b[x, y] = Commands.Cell(MatchManager.Instance.GetBoard(x, y));
+            }
+        }
+        return b;
+    }
+
+    /// <summary>
+    /// The longest row or column of 3 or more through the cell, else 0.
+    /// </summary>
+    static int Line(string[,] b, int x, int y)
+    {
+        int most = 0;
+        foreach ((int dx, int dy) in new[] { (1, 0), (0, 1) })
+        {
+            int n = 1;
+            for (int s = -1; s <= 1; s += 2)
+            {
+                for (int i = x + s * dx, j = y + s * dy; i >= 0 && i < 9 && j >= 0 && j < 9 && "ORYPBG".IndexOf(b[x, y][0]) >= 0 && b[i, j][0] == b[x, y][0]; i += s * dx, j += s * dy)
+                {
+                    n++;
+                }
+            }
+            most = n >= 3 ? Mathf.Max(most, n) : most;
+        }
+        return most;
+    }
+
+    [Fact]
+    public void ANewClearShowsItsStarsMovesTheTruckOnAndStartsTheNextStage()
+    {
+        GameRun run = Map(0, 0);
+        string screen = run.Run("show");
+        Assert.Contains("Stage 1: 0 stars, button0", screen);
+        Assert.Contains("Stage 2: 0 stars, go", screen);
+        Assert.Contains("Stage 3: 0 stars, go, gold box", screen);
+
+        Assert.Contains("popup: PopupGameClear", Clear(run, "touch Stage 1"));
+        screen = run.Run("click GameResultPop.CloseClick", "wait 1", "show");
+        Assert.StartsWith("state: WorldMap", screen);
+        Assert.Contains($"Stage 1: {MatchManager.Instance.m_Star} stars", screen);
+
+        Assert.Contains("Stage: 2 STAGE", run.Run("wait 5", "show"));
+        Assert.Equal(1, SecurityPlayerPrefs.GetInt("CurrentStage", 0));
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void AGoldBoxPaysThroughTheRewardPopupOnce()
+    {
+        GameRun run = Map(2, 6);
+        Clear(run, "touch Stage 3");
+        string screen = run.Run("click GameResultPop.CloseClick", "wait 2", "show");
+        Assert.Contains("PopupRewardGold/goldtxt: 100", screen);
+
+        screen = run.Run("click RewardGoldPop.OkClick", "wait 1", "show");
+        Assert.Contains("m_GoldLabel: 100", screen);
+        Assert.Contains("Stage: 4 STAGE", run.Run("wait 5", "show"));
+
+        screen = run.Restart().Run("wait 5", "show");
+        Assert.Contains("m_GoldLabel: 100", screen);
+        Assert.DoesNotContain("Stage 3: 3 stars, button0, gold box", screen);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void TheClearPopupsNextPaysTheBoxAndStartsTheNextStageAtOnce()
+    {
+        GameRun run = Map(2, 6);
+        Clear(run, "touch Stage 3");
+        string screen = run.Run("click GameResultPop.NextClick", "wait 1", "show");
+
+        Assert.Contains("Stage: 4 STAGE", screen);
+        Assert.Equal(new[] { 100, 3 }, new[] { SecurityPlayerPrefs.GetInt("MyGold", 0), SecurityPlayerPrefs.GetInt("CurrentStage", 0) });
+    }
+
+    [Fact]
+    public void AGatewayBlocksTheWayUntilTheStarsAreThere()
+    {
+        GameRun run = Map(4, 11);
+        string screen = run.Run("touch Stage 5", "wait 1", "show");
+        Assert.StartsWith("state: WorldMap", screen);
+        Assert.Contains("PopupGateWay/startxt: 11 / 12", screen);
+
+        run.Run("click GateWayPop.ExitClick", "wait 1");
+        GameRun.Game.m_GameData.MyStar = 12;
+        Assert.Contains("Stage: 5 STAGE", run.Run("touch Stage 5", "wait 1", "show"));
+    }
+
+    [Fact]
+    public void TheLastStageOfAPathMovesTheTruckOntoTheNextPart()
+    {
+        GameRun run = Map(4, 12);
+        Clear(run, "touch Stage 5");
+        string screen = run.Run("click GameResultPop.CloseClick", "wait 5", "show");
+
+        Assert.Contains("Stage: 6 STAGE", screen);
+        Assert.Equal(new[] { 1, 0 }, new[] { SecurityPlayerPrefs.GetInt("CurrenPart", 0), SecurityPlayerPrefs.GetInt("CurrentStage", 0) });
+    }
+
+    [Fact]
+    public void ReplayingAPastStageLeavesTheTruckWhereItIs()
+    {
+        GameRun run = Map(2, 6);
+        float truck = StageItemManager.Instance.Character.transform.position.x;
+        Clear(run, "touch Stage 1");
+        string screen = run.Run("click GameResultPop.CloseClick", "wait 5", "show");
+
+        Assert.StartsWith("state: WorldMap", screen);
+        Assert.Equal(truck, StageItemManager.Instance.Character.transform.position.x);
+        Assert.Equal(2, SecurityPlayerPrefs.GetInt("CurrentStage", 0));
+    }
+
+    [Fact]
+    public void TheDailyMissionPlaysItsStageAndPaysGoldAndItemsThenStagesPlayAsBefore()
+    {
+        GameRun run = Map(0, 0);
+        Assert.Contains("popup: PopupNormal", run.Run("click WorldMapUI.ButtonClick Mission", "wait 1", "show"));
+        run.Run("click NormalPop.ExitClick");
+
+        string screen = Clear(run, "wait 1");
+        Assert.Contains("Stage: S1 STAGE", screen);
+        Assert.Contains("PopupMissionReward/goldtxt: 100", screen);
+        Assert.Equal(1, SecurityPlayerPrefs.GetInt("nowmissionlevel", 0));
+
+        screen = run.Run("click MissionRewardPop.RewardClick", "wait 1", "show");
+        Assert.Contains("m_GoldLabel: 100", screen);
+        Assert.Equal(new[] { 3, 3, 2 }, GameRun.Game.m_GameData.MyItemCnt.ToArray());
+
+        screen = run.Run("touch Stage 1", "wait 1", "click MissionPop.Click_MissionPop", "wait 1", "click TutorialManager.OnClick_Skip",
+            "click UI_ThreeMatch.ButtonClick Pause", "wait 1", "click PausePop.moveToGameinfo", "wait 2", "show");
+        Assert.Contains("Stage: 1 STAGE", screen);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+}
