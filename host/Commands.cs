@@ -98,6 +98,14 @@ public static class Commands
                 }
                 output.WriteLine(row);
             }
+            foreach (Board b in Enumerable.Range(0, MatchDefine.MaxX * MatchDefine.MaxY).Select(i => MatchManager.Instance.GetBoard(i % MatchDefine.MaxX, i / MatchDefine.MaxX)))
+            {
+                string mark = b.m_Cage != null ? "cage " + b.m_Cage.m_Color : b.m_Item is TimeBombItem bomb ? "time bomb " + bomb.m_TextMesh.text : b.m_Item is JellyMon jelly && jelly.m_IsFull ? "JellyMon full" : null;
+                if (mark != null)
+                {
+                    output.WriteLine("  " + b.X + "," + b.Y + ": " + mark);
+                }
+            }
         }
     }
 

@@ -368,8 +368,9 @@ public static class Scene
     {
         AnimationManager animations = Add<AnimationManager>("AnimationManager", root);
         GameObject truck = world.transform.Find("Truck").gameObject;
-        Spring spring = truck.AddComponent<Spring>();
-        Jump jump = truck.AddComponent<Jump>();
+        GameObject body = Obj("TruckBody", truck);
+        body.AddComponent<Spring>();
+        Jump jump = body.AddComponent<Jump>();
         jump.IsLoop = true;
         Rocking rocking = Add<Rocking>("Sign", world);
         rocking.IsLoop = true;

@@ -22,11 +22,11 @@ public class AnimationTests
         Rotate rotate = UnityEngine.Object.FindObjectOfType<Rotate>();
         Follow follow = UnityEngine.Object.FindObjectOfType<Follow>();
         AnimationManager.Instance.OnPlay();
-        float startY = 0.15f;
+        float startY = 0f;
         float startZ = rotate.transform.localEulerAngles.z;
         float startTime = Time.time;
         List<float> scales = new List<float>(), heights = new List<float>(), tilts = new List<float>(), flips = new List<float>();
-        Vector3 truck = jump.transform.position;
+        Vector3 truck = follow.FollowObj.transform.position;
         int followed = 0;
         float flip = -1f;
         for (int i = 0; i < 240; i++)
@@ -40,12 +40,12 @@ public class AnimationTests
                 flips.Add(flip);
             }
             flip = reverse.transform.localEulerAngles.y;
-            if (jump.transform.position == truck)
+            if (follow.FollowObj.transform.position == truck)
             {
                 Assert.Equal(truck, follow.transform.position);
                 followed++;
             }
-            truck = jump.transform.position;
+            truck = follow.FollowObj.transform.position;
         }
 
         Spans(scales, spring.MinScale, spring.MaxScale);
