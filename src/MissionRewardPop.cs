@@ -73,6 +73,7 @@ public class MissionRewardPop : BackClickPop
         GetComponent<Parent_Pop>().MoveToBottom();
         Singleton<TimeManager>.Instance.m_missionremaintime = 0;
         SecurityPlayerPrefs.SetInt("nowmissionlevel", 0);
+        GameManager.Instance.m_GameData.NowMissionLevel = 0;
         WorldMapUI.instance.GoldSetting(rewardgold);
         for(int i = 0; i < List_Item.Count; ++i)
         {
