@@ -6,7 +6,8 @@ using UnityEngine;
 
 /// <summary>
 /// One run of the program as the host starts it: a fresh engine, the scene, a PlayerPrefs file of its
-/// own; Run takes the host's commands and returns what they print.
+/// own and the network time asked of this machine; Run takes the host's commands and returns what
+/// they print.
 /// </summary>
 public sealed class GameRun
 {
@@ -15,6 +16,7 @@ public sealed class GameRun
     public GameRun(string prefsFile = null)
     {
         PrefsFile = prefsFile ?? Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
+        GameManager.NtpServer = "127.0.0.1";
         EngineLoop.Reset();
         Scene.Start(PrefsFile, 1);
     }
