@@ -1,5 +1,4 @@
 // Stand-in for DOTween's DOTween class, enums and delegates: tweens ticked on the engine's clock.
-using System;
 using System.Collections.Generic;
 
 namespace DG.Tweening
@@ -8,15 +7,11 @@ namespace DG.Tweening
     public delegate T DOGetter<out T>();
     public delegate void DOSetter<in T>(T value);
 
-    public enum LoopType { Restart, Yoyo, Incremental }
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+    public enum LoopType { Restart, Yoyo }
 
     public enum Ease
     {
-        Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic,
-        InQuart, OutQuart, InOutQuart, InQuint, OutQuint, InOutQuint, InExpo, OutExpo, InOutExpo,
-        InCirc, OutCirc, InOutCirc, InElastic, OutElastic, InOutElastic, InBack, OutBack, InOutBack,
-        InBounce, OutBounce, InOutBounce
+        Unset, Linear, OutSine, OutQuad, InOutQuad, InCubic, OutCubic, OutBack
     }
 
     /// <summary>Creates tweens and ticks the playing ones once a frame (EngineLoop calls Tick).</summary>
@@ -27,16 +22,6 @@ namespace DG.Tweening
 
         public static void SetTweensCapacity(int tweenersCapacity, int sequencesCapacity) { }
         public static Sequence Sequence() { return Tween.Register(new Sequence()); }
-
-        public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
-        {
-            return Tweener.Make(null, duration, () => { float s = getter(); return p => setter(s + (endValue - s) * p); });
-        }
-
-        public static Tweener To(DOGetter<UnityEngine.Vector3> getter, DOSetter<UnityEngine.Vector3> setter, UnityEngine.Vector3 endValue, float duration)
-        {
-            return Tweener.Make(null, duration, () => { UnityEngine.Vector3 s = getter(); return p => setter(UnityEngine.Vector3.LerpUnclamped(s, endValue, p)); });
-        }
 
         public static Tweener ToAlpha(DOGetter<UnityEngine.Color> getter, DOSetter<UnityEngine.Color> setter, float endValue, float duration)
         {

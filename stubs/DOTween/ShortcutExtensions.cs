@@ -14,18 +14,14 @@ namespace DG.Tweening
         }
 
         public static Tweener DOScale(this Transform t, float endValue, float duration) { return t.DOScale(new Vector3(endValue, endValue, endValue), duration); }
-        public static Tweener DOScaleX(this Transform t, float endValue, float duration) { return Axis(t, 0, endValue, duration, () => t.localScale, v => t.localScale = v); }
         public static Tweener DOScaleY(this Transform t, float endValue, float duration) { return Axis(t, 1, endValue, duration, () => t.localScale, v => t.localScale = v); }
-        public static Tweener DOScaleZ(this Transform t, float endValue, float duration) { return Axis(t, 2, endValue, duration, () => t.localScale, v => t.localScale = v); }
 
         public static Tweener DOMove(this Transform t, Vector3 endValue, float duration, bool snapping = false)
         {
             return Tweener.Make(t, duration, () => { Vector3 s = t.position; return p => t.position = Snap(Vector3.LerpUnclamped(s, endValue, p), snapping); });
         }
 
-        public static Tweener DOMoveX(this Transform t, float endValue, float duration, bool snapping = false) { return Axis(t, 0, endValue, duration, () => t.position, v => t.position = v, snapping); }
         public static Tweener DOMoveY(this Transform t, float endValue, float duration, bool snapping = false) { return Axis(t, 1, endValue, duration, () => t.position, v => t.position = v, snapping); }
-        public static Tweener DOMoveZ(this Transform t, float endValue, float duration, bool snapping = false) { return Axis(t, 2, endValue, duration, () => t.position, v => t.position = v, snapping); }
 
         public static Tweener DOLocalMove(this Transform t, Vector3 endValue, float duration, bool snapping = false)
         {
@@ -34,7 +30,6 @@ namespace DG.Tweening
 
         public static Tweener DOLocalMoveX(this Transform t, float endValue, float duration, bool snapping = false) { return Axis(t, 0, endValue, duration, () => t.localPosition, v => t.localPosition = v, snapping); }
         public static Tweener DOLocalMoveY(this Transform t, float endValue, float duration, bool snapping = false) { return Axis(t, 1, endValue, duration, () => t.localPosition, v => t.localPosition = v, snapping); }
-        public static Tweener DOLocalMoveZ(this Transform t, float endValue, float duration, bool snapping = false) { return Axis(t, 2, endValue, duration, () => t.localPosition, v => t.localPosition = v, snapping); }
 
         /// <summary>Tweens one component; the others are read live each update, as DOTween's axis constraint does.</summary>
         static Tweener Axis(Transform t, int axis, float endValue, float duration, System.Func<Vector3> get, System.Action<Vector3> set, bool snapping = false)
@@ -46,26 +41,24 @@ namespace DG.Tweening
             });
         }
 
-        public static Tweener DORotate(this Transform t, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+        public static Tweener DORotate(this Transform t, Vector3 endValue, float duration)
         {
-            return Rotation(t, endValue, duration, mode, () => t.eulerAngles, v => t.eulerAngles = v);
+            return Rotation(t, endValue, duration, () => t.eulerAngles, v => t.eulerAngles = v);
         }
 
-        public static Tweener DOLocalRotate(this Transform t, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+        public static Tweener DOLocalRotate(this Transform t, Vector3 endValue, float duration)
         {
-            return Rotation(t, endValue, duration, mode, () => t.localEulerAngles, v => t.localEulerAngles = v);
+            return Rotation(t, endValue, duration, () => t.localEulerAngles, v => t.localEulerAngles = v);
         }
 
-        /// <summary>Tweens Euler angles; Fast takes the shortest way round each axis, the *AxisAdd modes add to the start.</summary>
-        static Tweener Rotation(Transform t, Vector3 endValue, float duration, RotateMode mode, System.Func<Vector3> get, System.Action<Vector3> set)
+        /// <summary>Tweens Euler angles the shortest way round each axis (DOTween's RotateMode.Fast).</summary>
+        static Tweener Rotation(Transform t, Vector3 endValue, float duration, System.Func<Vector3> get, System.Action<Vector3> set)
         {
             return Tweener.Make(t, duration, () =>
             {
                 Vector3 s = get(), e = endValue;
-                if (mode == RotateMode.WorldAxisAdd || mode == RotateMode.LocalAxisAdd) e = s + endValue;
-                else if (mode == RotateMode.Fast) for (int i = 0; i < 3; i++) e[i] = s[i] + Mathf.DeltaAngle(s[i], endValue[i]);
-                Vector3 exact = mode == RotateMode.Fast || mode == RotateMode.FastBeyond360 ? endValue : e;
-                return p => set(p == 1f ? exact : Vector3.LerpUnclamped(s, e, p));
+                for (int i = 0; i < 3; i++) e[i] = s[i] + Mathf.DeltaAngle(s[i], endValue[i]);
+                return p => set(p == 1f ? endValue : Vector3.LerpUnclamped(s, e, p));
             });
         }
 

@@ -4,35 +4,31 @@ using System.Collections.Generic;
 
 namespace DG.Tweening
 {
-    /// <summary>A timeline: delay, then duration per loop; start values are taken when it starts.</summary>
+    /// <summary>A timeline: duration per loop; start values are taken when it starts.</summary>
     public abstract class Tween
     {
         internal object m_Target;
-        internal float m_Duration, m_Delay;
+        internal float m_Duration;
         internal int m_Loops = 1;
         internal LoopType m_LoopType = LoopType.Restart;
         internal Ease m_Ease = Ease.Unset;
-        internal TweenCallback m_OnComplete, m_OnStart, m_OnUpdate, m_OnKill, m_OnStepComplete;
-        internal bool m_Active = true, m_Playing = true, m_Started, m_Completed;
+        internal TweenCallback m_OnComplete;
+        internal bool m_Active = true, m_Started;
         internal bool m_Nested;
-        internal double m_Position = -1;
         internal double m_Elapsed;
 
-        public object target { get { return m_Target; } }
-        public float duration { get { return m_Duration; } }
 
         internal static T Register<T>(T t) where T : Tween { DOTween.s_Tweens.Add(t); return t; }
 
         internal int Loops { get { return m_Loops < 0 && m_Nested ? 1 : m_Loops; } }
-        /// <summary>Delay plus all loops; infinite when looping for ever.</summary>
-        internal double FullDuration { get { return Loops < 0 ? double.PositiveInfinity : m_Delay + (double)m_Duration * Loops; } }
+        /// <summary>All loops; infinite when looping for ever.</summary>
+        internal double FullDuration { get { return Loops < 0 ? double.PositiveInfinity : (double)m_Duration * Loops; } }
 
         internal bool TargetGone { get { return m_Target is UnityEngine.Object o && o == null; } }
 
         internal void Tick(double dt)
         {
             if (TargetGone) { m_Active = false; return; }
-            if (!m_Playing) return;
             m_Elapsed += dt;
             if (m_Elapsed >= FullDuration - UnityEngine.EngineLoop.Eps) m_Elapsed = FullDuration;
             Goto(m_Elapsed);
@@ -42,9 +38,7 @@ namespace DG.Tweening
         void Finish()
         {
             m_Active = false;
-            m_Completed = true;
             Call(m_OnComplete);
-            Call(m_OnKill);
         }
 
         internal static void Call(TweenCallback cb)
@@ -54,15 +48,14 @@ namespace DG.Tweening
             catch (Exception e) { UnityEngine.EngineLoop.Report(e); }
         }
 
-        /// <summary>Moves the tween to time t (delay included) and applies it.</summary>
+        /// <summary>Moves the tween to time t and applies it.</summary>
         internal void Goto(double t)
         {
             if (TargetGone) return;
             double full = FullDuration;
             if (t > full) t = full;
-            if (t < m_Delay) return;
-            if (!m_Started) { m_Started = true; Startup(); Call(m_OnStart); }
-            double local = t - m_Delay;
+            if (!m_Started) { m_Started = true; Startup(); }
+            double local = t;
             int loop = 0;
             double inLoop = local;
             if (m_Duration > 0f)
@@ -70,16 +63,12 @@ namespace DG.Tweening
                 loop = (int)Math.Floor(local / m_Duration + 1e-9);
                 inLoop = local - (double)loop * m_Duration;
                 if (Loops >= 0 && loop >= Loops) { loop = Loops - 1; inLoop = m_Duration; }
-                if (inLoop < 1e-9 && loop > 0 && local >= full - m_Delay - 1e-9) { loop--; inLoop = m_Duration; }
+                if (inLoop < 1e-9 && loop > 0 && local >= full - 1e-9) { loop--; inLoop = m_Duration; }
             }
             else { inLoop = 0; loop = Math.Max(0, Loops - 1); }
-            int prevLoop = m_Position < 0 ? 0 : (int)m_Position;
-            if (loop > prevLoop && m_OnStepComplete != null) for (int i = prevLoop; i < loop; i++) Call(m_OnStepComplete);
-            m_Position = loop;
             float f = m_Duration > 0f ? (float)(inLoop / m_Duration) : 1f;
             if (m_LoopType == LoopType.Yoyo && loop % 2 == 1) f = 1f - f;
             Apply(loop, f, inLoop);
-            Call(m_OnUpdate);
         }
 
         internal abstract void Startup();
@@ -98,7 +87,6 @@ namespace DG.Tweening
             if (!m_Active) return;
             if (complete) { DoComplete(); return; }
             m_Active = false;
-            Call(m_OnKill);
         }
     }
 
@@ -118,7 +106,7 @@ namespace DG.Tweening
         internal override void Apply(int loop, float fraction, double inLoop)
         {
             float p = Easing.Evaluate(m_Ease == Ease.Unset ? DOTween.defaultEaseType : m_Ease, fraction);
-            m_Apply(m_LoopType == LoopType.Incremental ? loop + p : p);
+            m_Apply(p);
         }
     }
 
@@ -127,7 +115,6 @@ namespace DG.Tweening
     {
         internal List<KeyValuePair<double, Tween>> m_Items = new List<KeyValuePair<double, Tween>>();
         internal List<KeyValuePair<double, TweenCallback>> m_Callbacks = new List<KeyValuePair<double, TweenCallback>>();
-        internal double m_LastInsert;
         double m_PrevInLoop = -1;
         int m_PrevLoop;
 
@@ -138,7 +125,6 @@ namespace DG.Tweening
             DOTween.s_Tweens.Remove(t);
             t.m_Nested = true;
             m_Items.Add(new KeyValuePair<double, Tween>(at, t));
-            m_LastInsert = at;
             m_Duration = (float)Math.Max(m_Duration, at + t.FullDuration);
         }
 
@@ -146,13 +132,6 @@ namespace DG.Tweening
         {
             m_Callbacks.Add(new KeyValuePair<double, TweenCallback>(at, cb));
             m_Duration = (float)Math.Max(m_Duration, at);
-        }
-
-        internal void Shift(float interval)
-        {
-            for (int i = 0; i < m_Items.Count; i++) m_Items[i] = new KeyValuePair<double, Tween>(m_Items[i].Key + interval, m_Items[i].Value);
-            for (int i = 0; i < m_Callbacks.Count; i++) m_Callbacks[i] = new KeyValuePair<double, TweenCallback>(m_Callbacks[i].Key + interval, m_Callbacks[i].Value);
-            m_Duration += interval;
         }
 
         internal override void Startup() { }
@@ -190,35 +169,17 @@ namespace DG.Tweening
     public static class TweenSettingsExtensions
     {
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.m_Ease = ease; return t; }
-        public static T SetLoops<T>(this T t, int loops) where T : Tween { t.m_Loops = loops == 0 ? 1 : loops; return t; }
         public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween { t.m_Loops = loops == 0 ? 1 : loops; t.m_LoopType = loopType; return t; }
-        public static T SetDelay<T>(this T t, float delay) where T : Tween { t.m_Delay = delay; return t; }
-        public static T SetTarget<T>(this T t, object target) where T : Tween { t.m_Target = target; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.m_OnComplete = action; return t; }
-        public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { t.m_OnStart = action; return t; }
-        public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { t.m_OnUpdate = action; return t; }
-        public static T OnKill<T>(this T t, TweenCallback action) where T : Tween { t.m_OnKill = action; return t; }
-        public static T OnStepComplete<T>(this T t, TweenCallback action) where T : Tween { t.m_OnStepComplete = action; return t; }
         public static Sequence Append(this Sequence s, Tween t) { s.Add(s.m_Duration, t); return s; }
-        public static Sequence Join(this Sequence s, Tween t) { s.Add(s.m_LastInsert, t); return s; }
         public static Sequence Insert(this Sequence s, float atPosition, Tween t) { s.Add(atPosition, t); return s; }
         public static Sequence AppendInterval(this Sequence s, float interval) { s.m_Duration += interval; return s; }
-        public static Sequence PrependInterval(this Sequence s, float interval) { s.Shift(interval); return s; }
         public static Sequence AppendCallback(this Sequence s, TweenCallback callback) { s.AddCallback(s.m_Duration, callback); return s; }
-        public static Sequence InsertCallback(this Sequence s, float atPosition, TweenCallback callback) { s.AddCallback(atPosition, callback); return s; }
     }
 
     /// <summary>Tween control; every call ignores a null tween, as the scripts rely on.</summary>
     public static class TweenExtensions
     {
         public static void Kill(this Tween t, bool complete = false) { if (t != null) t.KillTween(complete); }
-        public static void Complete(this Tween t) { if (t != null) t.DoComplete(); }
-        public static T Pause<T>(this T t) where T : Tween { if (t != null) t.m_Playing = false; return t; }
-        public static T Play<T>(this T t) where T : Tween { if (t != null) t.m_Playing = true; return t; }
-        public static void Restart(this Tween t) { if (t != null && t.m_Active) { t.m_Elapsed = 0; t.m_Playing = true; t.Goto(0); } }
-        public static bool IsActive(this Tween t) { return t != null && t.m_Active; }
-        public static bool IsPlaying(this Tween t) { return t != null && t.m_Active && t.m_Playing; }
-        public static bool IsComplete(this Tween t) { return t != null && t.m_Completed; }
-        public static float Duration(this Tween t, bool includeLoops = true) { return includeLoops ? (float)t.FullDuration - t.m_Delay : t.m_Duration; }
     }
 }

@@ -11,11 +11,6 @@ public class UI2DSpriteAnimation : MonoBehaviour
     private int m_Index;
     private float m_Time;
 
-    public bool isPlaying
-    {
-        get { return enabled; }
-    }
-
     /// <summary>Starts or resumes; a finished run that does not loop starts over.</summary>
     public void Play()
     {

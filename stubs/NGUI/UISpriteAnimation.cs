@@ -12,11 +12,6 @@ public class UISpriteAnimation : MonoBehaviour
     private int m_Index;
     private float m_Time;
 
-    public bool isPlaying
-    {
-        get { return enabled; }
-    }
-
     /// <summary>Starts from the first frame.</summary>
     public void Play()
     {

@@ -26,13 +26,6 @@ public abstract class UITweener : MonoBehaviour
         OnUpdate(0f);
     }
 
-    /// <summary>Plays forward from where it is.</summary>
-    public void PlayForward()
-    {
-        m_Direction = 1f;
-        enabled = true;
-    }
-
     void Update()
     {
         if (m_Wait < 0f)

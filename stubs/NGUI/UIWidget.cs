@@ -9,12 +9,6 @@ public class UIWidget : MonoBehaviour
     public int width = 100;
     public int height = 100;
 
-    public float alpha
-    {
-        get { return color.a; }
-        set { color.a = value; }
-    }
-
     /// <summary>Places the widget's centre in the middle of the rectangle (x, y = its bottom-left corner) and sizes it.</summary>
     public void SetRect(float x, float y, float w, float h)
     {

@@ -5,9 +5,7 @@ public class AdMob_Manager
 {
     public static AdMob_Manager Instance = new AdMob_Manager();
 
-    public bool BannerShown;
     public bool MediumShown;
-    public int InterstitialCount;
 
     public void Init_Banner()
     {
@@ -16,13 +14,11 @@ public class AdMob_Manager
 
     public void AdMob_Banner_Show()
     {
-        BannerShown = true;
         Console.WriteLine("[AdMob] banner shown");
     }
 
     public void AdMob_Banner_Hide()
     {
-        BannerShown = false;
         Console.WriteLine("[AdMob] banner hidden");
     }
 
@@ -40,7 +36,6 @@ public class AdMob_Manager
 
     public void AdMob_Interstitial_Show()
     {
-        InterstitialCount++;
         Console.WriteLine("[AdMob] interstitial shown");
     }
 }

@@ -1,13 +1,9 @@
-// Stand-in for the Google Analytics manager: records and prints each logged event.
+// Stand-in for the Google Analytics manager: prints each logged event.
 using System;
-using System.Collections.Generic;
 
 public class GoogleAnalytics_Manager
 {
     public static GoogleAnalytics_Manager Instance = new GoogleAnalytics_Manager();
-
-    /// <summary>Each event as "name: values".</summary>
-    public List<string> Events = new List<string>();
 
     public void LogEvent_LoadingTime(long time)
     {
@@ -26,7 +22,6 @@ public class GoogleAnalytics_Manager
 
     private void Log(string line)
     {
-        Events.Add(line);
         Console.WriteLine("[Analytics] " + line);
     }
 }

@@ -16,7 +16,6 @@ namespace UnityEngine
         internal const double EventDelay = 0.3;
         internal static List<KeyValuePair<Animator, KeyValuePair<double, string>>> s_Pending = new List<KeyValuePair<Animator, KeyValuePair<double, string>>>();
         public RuntimeAnimatorController runtimeAnimatorController;
-        public float speed = 1f;
         [NonSerialized] Dictionary<string, object> m_Params = new Dictionary<string, object>();
 
         public void SetBool(string name, bool value)
@@ -28,14 +27,6 @@ namespace UnityEngine
         }
 
         public bool GetBool(string name) { return m_Params.TryGetValue(name, out object v) && v is bool b && b; }
-        public void SetInteger(string name, int value) { m_Params[name] = value; }
-        public int GetInteger(string name) { return m_Params.TryGetValue(name, out object v) && v is int i ? i : 0; }
-        public void SetFloat(string name, float value) { m_Params[name] = value; }
-        public float GetFloat(string name) { return m_Params.TryGetValue(name, out object v) && v is float f ? f : 0f; }
-        public void SetTrigger(string name) { m_Params[name] = true; }
-        public void ResetTrigger(string name) { m_Params.Remove(name); }
-        public void Play(string stateName, int layer = -1, float normalizedTime = 0f) { }
-        public void Rebind() { m_Params.Clear(); }
 
         /// <summary>The state resets when the animator is disabled or its object deactivated.</summary>
         internal override void OnEngineDisable()
@@ -64,15 +55,11 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         public AnimationClip clip;
-        public bool playAutomatically = true;
         [NonSerialized] double m_End = -1;
 
         public bool isPlaying { get { return m_End >= 0 && EngineLoop.s_Time < m_End - EngineLoop.Eps; } }
         public bool Play() { m_End = EngineLoop.s_Time + (clip != null ? clip.length : 0.5f); return true; }
-        public bool Play(string animation) { return Play(); }
         public void Stop() { m_End = -1; }
-        public void Stop(string name) { Stop(); }
-        public bool IsPlaying(string name) { return isPlaying; }
         internal override void OnEngineDisable() { Stop(); }
     }
 }

@@ -2,7 +2,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -13,24 +12,14 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return m_GameObject; } }
         public Transform transform { get { return m_GameObject.transform; } }
-        public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
-        public bool CompareTag(string t) { return m_GameObject.tag == t; }
 
         /// <summary>Engine hook: the GameObject became active or inactive in the hierarchy.</summary>
         internal virtual void ActiveChanged(bool on) { }
         internal virtual void OnEngineDestroy() { }
 
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
-        public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>(bool includeInactive = false) { return m_GameObject.GetComponentInParent<T>(includeInactive); }
-        public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, SendMessageOptions options) { m_GameObject.SendMessage(methodName, options); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessage(methodName, value, options); }
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { m_GameObject.BroadcastMessage(methodName, value, options); }
     }
 
     /// <summary>A component that can be enabled and disabled.</summary>
@@ -91,40 +80,24 @@ namespace UnityEngine
             if (m_Awoken) EngineLoop.SendLife(this, "OnDestroy");
         }
 
-        public static void print(object message) { Debug.Log(message); }
-
-        public Coroutine StartCoroutine(IEnumerator routine) { return StartRoutine(routine, null); }
-
-        public Coroutine StartCoroutine(string methodName, object value = null)
-        {
-            MethodInfo m = EngineLoop.FindMessage(GetType(), methodName, value, value != null);
-            return StartRoutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null), methodName);
-        }
-
-        Coroutine StartRoutine(IEnumerator routine, string methodName)
+        public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (!m_GameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
                 return null;
             }
-            Coroutine c = new Coroutine(this, routine, methodName);
+            Coroutine c = new Coroutine(this, routine);
             EngineLoop.s_Coroutines.Add(c);
             c.Advance();
             return c;
         }
 
-        public void StopCoroutine(Coroutine routine) { if (routine != null && routine.m_Owner == this) routine.Stop(); }
-        public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in EngineLoop.s_Coroutines.ToArray()) if (c.m_Owner == this && c.m_Root == routine) c.Stop(); }
-        public void StopCoroutine(string methodName) { foreach (Coroutine c in EngineLoop.s_Coroutines.ToArray()) if (c.m_Owner == this && c.m_Method == methodName) c.Stop(); }
         public void StopAllCoroutines() { foreach (Coroutine c in EngineLoop.s_Coroutines.ToArray()) if (c.m_Owner == this) c.Stop(); }
 
         public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, -1f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineLoop.s_Invokes.Add(new EngineLoop.Invocation { m_Owner = this, m_Method = methodName, m_Due = EngineLoop.s_Time + time, m_Rate = repeatRate, m_Frame = EngineLoop.s_Frame }); }
         public void CancelInvoke() { EngineLoop.s_Invokes.RemoveAll(i => i.m_Owner == this); }
-        public void CancelInvoke(string methodName) { EngineLoop.s_Invokes.RemoveAll(i => i.m_Owner == this && i.m_Method == methodName); }
-        public bool IsInvoking() { return EngineLoop.s_Invokes.Exists(i => i.m_Owner == this); }
-        public bool IsInvoking(string methodName) { return EngineLoop.s_Invokes.Exists(i => i.m_Owner == this && i.m_Method == methodName); }
     }
 
     public class YieldInstruction { }
@@ -133,8 +106,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour m_Owner;
-        internal IEnumerator m_Root;
-        internal string m_Method;
         internal List<IEnumerator> m_Stack = new List<IEnumerator>();
         internal object m_Wait;
         internal double m_WaitTime;
@@ -142,11 +113,9 @@ namespace UnityEngine
         internal bool m_Done;
         internal Coroutine m_Waiter;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine, string method)
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             m_Owner = owner;
-            m_Root = routine;
-            m_Method = method;
             m_Stack.Add(routine);
         }
 
@@ -175,7 +144,6 @@ namespace UnityEngine
                 if (y is IEnumerator inner) { m_Stack.Add(inner); continue; }
                 if (y is Coroutine co) { if (co.m_Done) continue; co.m_Waiter = this; m_Wait = co; return; }
                 if (y is WaitForSeconds w) { m_WaitTime = EngineLoop.s_Time + w.m_Seconds; m_Wait = w; return; }
-                if (y is WaitForSecondsRealtime wr) { m_WaitTime = EngineLoop.s_Unscaled + wr.m_Seconds; m_Wait = wr; return; }
                 m_Wait = y is WaitForEndOfFrame ? y : null;
                 return;
             }
@@ -193,7 +161,6 @@ namespace UnityEngine
         {
             if (m_Wait == null) return EngineLoop.s_Frame > m_WaitFrame;
             if (m_Wait is WaitForSeconds) return EngineLoop.s_Frame > m_WaitFrame && EngineLoop.s_Time >= m_WaitTime - EngineLoop.Eps;
-            if (m_Wait is WaitForSecondsRealtime) return EngineLoop.s_Frame > m_WaitFrame && EngineLoop.s_Unscaled >= m_WaitTime - EngineLoop.Eps;
             if (m_Wait is CustomYieldInstruction cy) return !cy.keepWaiting;
             if (m_Wait is Coroutine co) return co.m_Done;
             return false;
@@ -206,14 +173,7 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
 
-    public sealed class WaitForSecondsRealtime : YieldInstruction
-    {
-        internal float m_Seconds;
-        public WaitForSecondsRealtime(float time) { m_Seconds = time; }
-    }
-
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -228,12 +188,5 @@ namespace UnityEngine
         readonly Func<bool> m_Predicate;
         public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
         public override bool keepWaiting { get { return !m_Predicate(); } }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting { get { return m_Predicate(); } }
     }
 }

@@ -10,14 +10,8 @@ namespace UnityEngine
     {
         public static float timeScale = 1f;
         public static float deltaTime { get { return EngineLoop.FrameStep * timeScale; } }
-        public static float unscaledDeltaTime { get { return EngineLoop.FrameStep; } }
-        public static float smoothDeltaTime { get { return deltaTime; } }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float time { get { return (float)EngineLoop.s_Time; } }
-        public static float unscaledTime { get { return (float)EngineLoop.s_Unscaled; } }
-        public static float timeSinceLevelLoad { get { return time; } }
         public static float realtimeSinceStartup { get { return (float)EngineLoop.s_Unscaled; } }
-        public static int frameCount { get { return EngineLoop.s_Frame; } }
     }
 
     /// <summary>Non-Unity: the frame loop the host drives (Start, Update, coroutines, Invoke, LateUpdate, tweens, animator events, destroys).</summary>
@@ -72,7 +66,7 @@ namespace UnityEngine
                 if (i.m_Frame >= s_Frame || s_Time < i.m_Due - Eps || !s_Invokes.Contains(i)) continue;
                 if (i.m_Rate > 0f) i.m_Due += i.m_Rate; else s_Invokes.Remove(i);
                 if (i.m_Owner.m_Destroyed) { s_Invokes.Remove(i); continue; }
-                MethodInfo m = FindMessage(i.m_Owner.GetType(), i.m_Method, null, false);
+                MethodInfo m = FindMessage(i.m_Owner.GetType(), i.m_Method);
                 if (m != null) Call(i.m_Owner, m, null);
                 else Debug.LogError("Trying to Invoke method: " + i.m_Owner.GetType().Name + "." + i.m_Method + " couldn't be called.");
             }
@@ -153,27 +147,21 @@ namespace UnityEngine
         }
 
         /// <summary>Finds a message method by name at any access level, most derived first.</summary>
-        internal static MethodInfo FindMessage(Type type, string name, object arg, bool hasArg)
+        internal static MethodInfo FindMessage(Type type, string name)
         {
-            string key = type.FullName + ":" + name + ":" + (hasArg ? (arg == null ? "null" : arg.GetType().FullName) : "-");
+            string key = type.FullName + ":" + name;
             if (s_Messages.TryGetValue(key, out MethodInfo found)) return found;
             MethodInfo best = null;
             for (Type t = type; t != null && t != typeof(Object) && best == null; t = t.BaseType)
                 foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (m.Name != name) continue;
-                    ParameterInfo[] p = m.GetParameters();
-                    if (p.Length == 1 && hasArg && (arg == null ? !p[0].ParameterType.IsValueType : p[0].ParameterType.IsInstanceOfType(arg))) { best = m; break; }
-                    if (p.Length == 0 && best == null) best = m;
-                    if (p.Length == 1 && !hasArg && best == null) best = m;
-                }
+                    if (m.Name == name && m.GetParameters().Length <= 1 && best == null) best = m;
             s_Messages[key] = best;
             return best;
         }
 
         internal static object SendLife(MonoBehaviour b, string name)
         {
-            MethodInfo m = FindMessage(b.GetType(), name, null, false);
+            MethodInfo m = FindMessage(b.GetType(), name);
             return m == null ? null : Call(b, m, null);
         }
 

@@ -5,7 +5,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+    public enum SendMessageOptions { DontRequireReceiver = 1 }
 
     /// <summary>A scene object holding a Transform and components.</summary>
     public sealed class GameObject : Object
@@ -13,10 +13,6 @@ namespace UnityEngine
         internal List<Component> m_Components = new List<Component>();
         internal bool m_ActiveSelf = true;
         Transform m_Transform;
-        public string tag = "Untagged";
-        public int layer;
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name, params Type[] components)
         {
@@ -37,14 +33,6 @@ namespace UnityEngine
                 for (Transform t = m_Transform; t != null; t = t.m_Parent) if (!t.gameObject.m_ActiveSelf) return false;
                 return !m_Destroyed;
             }
-        }
-
-        public bool CompareTag(string t) { return tag == t; }
-
-        public static GameObject Find(string name)
-        {
-            foreach (GameObject go in EngineLoop.s_GameObjects) if (go.name == name && go.activeInHierarchy) return go;
-            return null;
         }
 
         public void SetActive(bool value)
@@ -79,8 +67,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type need in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-                    if (need != null && GetComponent(need) == null) AddComponent(need);
+                if (GetComponent(r.m_Type) == null) AddComponent(r.m_Type);
             Component c = Attach(type);
             if (activeInHierarchy) c.ActiveChanged(true);
             return c;
@@ -92,13 +79,6 @@ namespace UnityEngine
         {
             foreach (Component c in m_Components) if (type.IsInstanceOfType(c)) return c;
             return null;
-        }
-
-        public T[] GetComponents<T>()
-        {
-            List<T> list = new List<T>();
-            foreach (Component c in m_Components) if (c is T t) list.Add(t);
-            return list.ToArray();
         }
 
         public T GetComponentInChildren<T>(bool includeInactive = false)
@@ -121,51 +101,15 @@ namespace UnityEngine
             foreach (Transform child in go.transform.m_Children) Collect(child.gameObject, includeInactive, list);
         }
 
-        public T GetComponentInParent<T>(bool includeInactive = false)
+        public void SendMessage(string methodName, SendMessageOptions options)
         {
-            for (Transform t = m_Transform; t != null; t = t.m_Parent)
-                if (includeInactive || t.gameObject.activeInHierarchy)
-                    foreach (Component c in t.gameObject.m_Components) if (c is T r) return r;
-            return default(T);
-        }
-
-        public void SendMessage(string methodName) { Send(methodName, null, false, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { Send(methodName, value, true, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { Send(methodName, null, false, options); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { Send(methodName, value, true, options); }
-
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool any = false;
-            foreach (GameObject go in Tree(this)) any |= go.Deliver(methodName, value, value != null);
-            if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-        }
-
-        static IEnumerable<GameObject> Tree(GameObject go)
-        {
-            yield return go;
-            foreach (Transform c in go.transform.m_Children.ToArray()) foreach (GameObject g in Tree(c.gameObject)) yield return g;
-        }
-
-        void Send(string methodName, object value, bool hasArg, SendMessageOptions options)
-        {
-            if (!Deliver(methodName, value, hasArg) && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        bool Deliver(string methodName, object value, bool hasArg)
-        {
-            if (!activeInHierarchy) return false;
-            bool any = false;
+            if (!activeInHierarchy) return;
             foreach (Component c in m_Components.ToArray())
             {
                 if (c.m_Destroyed) continue;
-                MethodInfo m = EngineLoop.FindMessage(c.GetType(), methodName, hasArg ? value : null, hasArg);
-                if (m == null) continue;
-                any = true;
-                EngineLoop.Call(c, m, m.GetParameters().Length == 1 ? new[] { value } : null);
+                MethodInfo m = EngineLoop.FindMessage(c.GetType(), methodName);
+                if (m != null) EngineLoop.Call(c, m, null);
             }
-            return any;
         }
     }
 }

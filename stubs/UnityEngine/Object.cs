@@ -20,7 +20,6 @@ namespace UnityEngine
             set { if (this is Component c) c.gameObject.name = value; else m_Name = value; }
         }
 
-        public int GetInstanceID() { return m_Id; }
         public override int GetHashCode() { return m_Id; }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
@@ -45,8 +44,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) { return !Compare(o, null); }
 
         public static void Destroy(Object obj, float t = 0f) { if ((object)obj != null) EngineLoop.ScheduleDestroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { if ((object)obj != null) EngineLoop.DestroyNow(obj); }
-        public static void DontDestroyOnLoad(Object obj) { }
 
         public static T FindObjectOfType<T>() where T : Object
         {
@@ -55,12 +52,6 @@ namespace UnityEngine
         }
 
         public static T[] FindObjectsOfType<T>() where T : Object { return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o); }
-
-        public static Object FindObjectOfType(Type type)
-        {
-            Object[] all = FindObjectsOfType(type);
-            return all.Length > 0 ? all[0] : null;
-        }
 
         public static Object[] FindObjectsOfType(Type type)
         {
@@ -71,16 +62,11 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, false, null, null); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent, false, null, null); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Clone(original, parent, worldPositionStays, null, null); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, null, false, position, rotation); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Clone(original, parent, false, position, rotation); }
-        public static Object Instantiate(Object original) { return Clone(original, null, false, null, null); }
-        public static Object Instantiate(Object original, Transform parent) { return Clone(original, parent, false, null, null); }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null); }
+        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent); }
 
         /// <summary>Clones a whole hierarchy (or a plain asset), pointing internal references at the clones.</summary>
-        static Object Clone(Object original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation)
+        static Object Clone(Object original, Transform parent)
         {
             GameObject root = original is Component oc ? oc.gameObject : original as GameObject;
             if (root == null)
@@ -98,8 +84,7 @@ namespace UnityEngine
             ct.m_LocalRotation = rt.rotation;
             ct.m_Euler = rt.eulerAngles;
             for (int i = 0; i < pairs.Count; i += 2) CopyFields(pairs[i], pairs[i + 1], map);
-            if (parent != null) ct.SetParentSilent(parent, worldStays);
-            if (position.HasValue) { ct.position = position.Value; ct.rotation = rotation.Value; }
+            if (parent != null) ct.SetParentSilent(parent, false);
             if (clone.activeInHierarchy) GameObject.SetTreeActive(clone, true);
             return map[original];
         }
@@ -108,8 +93,6 @@ namespace UnityEngine
         {
             GameObject go = new GameObject(src.name);
             go.m_ActiveSelf = src.m_ActiveSelf;
-            go.tag = src.tag;
-            go.layer = src.layer;
             map[src] = go;
             Transform st = src.transform, t = go.transform;
             map[st] = t;

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine's Resources, TextAsset and ScriptableObject.
 using System;
 using System.IO;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -17,22 +16,16 @@ namespace UnityEngine
 
         public static Object Load(string path, Type type) { return typeof(TextAsset).IsAssignableFrom(type) || type == typeof(Object) ? Load(path) : null; }
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
-        public static void UnloadUnusedAssets() { }
     }
 
     public class TextAsset : Object
     {
         readonly string m_Text;
-        public TextAsset() : this("") { }
         public TextAsset(string text) { m_Text = text; }
         public string text { get { return m_Text; } }
-        public byte[] bytes { get { return Encoding.UTF8.GetBytes(m_Text); } }
-        public override string ToString() { return m_Text; }
     }
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-        public static ScriptableObject CreateInstance(Type type) { return (ScriptableObject)Activator.CreateInstance(type, true); }
     }
 }
