@@ -37,7 +37,7 @@ public static class Scene
         Wire(gm);
         Add<Cheat>("Cheat", root);
         Add<ObjectPool>("ObjectPool", root);
-        Add<Timechk>("Timechk", root).isLoadingChek = true;
+        Add<Timechk>("Timechk", root);
 
         UI_Main main = Wire(Add<UI_Main>("UI_Main", root));
         main.m_GameState = GAMESTATE.Main;
@@ -277,13 +277,9 @@ public static class Scene
                 animator.runtimeAnimatorController.Events["TO_BOTTOM"] = "Popup_pop_WorldMap";
                 animator.runtimeAnimatorController.Events["COMEBACK_GAME"] = "Popup_pop_Game";
             }
-            Type component = PopupComponent(type);
-            if (component != null)
-            {
-                Component c = pop.AddComponent(component);
-                Wire(c);
-                Fill(c);
-            }
+            Component c = pop.AddComponent(PopupComponent(type));
+            Wire(c);
+            Fill(c);
             pop.SetActive(false);
             manager.popup_list.Add(pop);
         }
@@ -299,7 +295,6 @@ public static class Scene
             case PopupType.PopupNotice: return typeof(NoticePop);
             case PopupType.PopupOneButton: return typeof(OneButtonPopup);
             case PopupType.PopupTwoButton: return typeof(TwoButtonPopup);
-            case PopupType.PopupNormal: return typeof(NormalPop);
             case PopupType.PopupMissionReward: return typeof(MissionRewardPop);
             case PopupType.PopupRewardGold: return typeof(RewardGoldPop);
             case PopupType.PopupGateWay: return typeof(GateWayPop);

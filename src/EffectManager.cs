@@ -50,13 +50,13 @@ public class EffectManager : MonoBehaviour
     public void LineBombEffect(Vector3 pos, ColorType color)
     {
         PlayPrefab(PF_LineBomb, pos);
-        GetItemEffect().BrustEffect(pos, color);
+        BrustEffect(pos, color);
     }
 
     public void TimeBombEffect(Vector3 pos, ColorType color)
     {
         PlayPrefab(PF_TimeBomb, pos);
-        GetItemEffect().BrustEffect(pos, color);
+        BrustEffect(pos, color);
     }
 
     public void SpiralEffect(Vector3 pos)

@@ -194,7 +194,7 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Host asked for the network time; a setting so a local time server can stand in.
+    /// The NTP host GetNetworkTime asks; a setting so a local time server can stand in.
     /// </summary>
     public static string NtpServer = "time3.google.com";
 

@@ -226,7 +226,6 @@ public class MatchManager : MonoBehaviour
         if (m_Busy || m_MatchState != MatchState.Playing)
             return;
 
-        m_Busy = true;
         ComboCnt = 0;
         StartCoroutine(Co_Resolve(null, null, false));
     }
@@ -296,7 +295,6 @@ public class MatchManager : MonoBehaviour
 
         SwitchingApply?.Invoke();
         ComboCnt = 0;
-        m_Busy = true;
         if (main != null)
         {
             Item partner = main == ia ? ib : ia;

@@ -2,16 +2,13 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Sound switches and the music being played. There is no audio here: an effect is recorded in
-/// LastEffect and logged, the music's name is kept in CurrentBGM, and a fade only raises isFading.
+/// Sound switches. There is no audio here: an effect is logged and a fade only raises isFading.
 /// </summary>
 public class SoundManager : Singleton<SoundManager>
 {
     public bool isEffect = true;
     public bool isBGM = true;
     public bool isFading;
-    public string LastEffect;
-    public string CurrentBGM;
 
     void Awake()
     {
@@ -25,18 +22,12 @@ public class SoundManager : Singleton<SoundManager>
         {
             return;
         }
-        LastEffect = name;
         Debug.Log("[Sound] effect " + name);
     }
 
     public void PlayBGM(string name, bool loop, bool fade = false, float volume = 1f)
     {
-        if (!isBGM)
-        {
-            return;
-        }
-        CurrentBGM = name;
-        if (fade)
+        if (isBGM && fade)
         {
             Fade(0.5f);
         }
@@ -45,7 +36,6 @@ public class SoundManager : Singleton<SoundManager>
     /// <summary>Stops the music; isFading stays up for the given time.</summary>
     public void StopBGM(bool fade, float time)
     {
-        CurrentBGM = null;
         Fade(time);
     }
 

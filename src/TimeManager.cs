@@ -2,7 +2,8 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Real-clock timers kept in PlayerPrefs: the daily ad-free display, the mission day and the sale.
+/// Real-clock timers kept in PlayerPrefs (the daily ad-free display, the mission day) and the
+/// sale's time left.
 /// </summary>
 public class TimeManager : Singleton<TimeManager>
 {
@@ -53,8 +54,6 @@ public class TimeManager : Singleton<TimeManager>
 
     public void SetSaleTimer(int hours)
     {
-        DateTime end = Now().AddHours(hours);
-        SecurityPlayerPrefs.SetString("SaleEndTime", end.ToUniversalTime().Ticks.ToString());
-        m_missionremaintime = (end - Now()).TotalSeconds;
+        m_missionremaintime = TimeSpan.FromHours(hours).TotalSeconds;
     }
 }

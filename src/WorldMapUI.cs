@@ -34,10 +34,7 @@ public class WorldMapUI : UI_Base
 
     public override void EndUI()
     {
-        if (mytruckpostion != null)
-        {
-            mytruckpostion.gameObject.SetActive(false);
-        }
+        mytruckpostion.gameObject.SetActive(false);
     }
 
     public void GoldRefresh()
