@@ -33,7 +33,7 @@ public class PlayTests
     /// Lays normal pieces in four colours so that no swap makes a line of three; refills come in
     /// blue and green by turns, which match nothing on it.
     /// </summary>
-    public static void Paint()
+    internal static void Paint()
     {
         for (int y = 0; y < MatchDefine.MaxY; y++)
         {

@@ -120,7 +120,7 @@ namespace UnityEngine
         {
             for (Type type = src.GetType(); Array.IndexOf(s_EngineBases, type) < 0; type = type.BaseType)
                 foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsNotSerialized) f.SetValue(dst, Remap(f.GetValue(src), map, true));
+                    if (!f.IsDefined(typeof(NonSerializedAttribute))) f.SetValue(dst, Remap(f.GetValue(src), map, true));
         }
 
         static object Remap(object value, Dictionary<Object, Object> map, bool deep)
