@@ -4,6 +4,4 @@
 [System.Serializable]
 public class BuyGold
 {
-    public int index;
-    public int gold;
 }

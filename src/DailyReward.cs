@@ -4,6 +4,4 @@
 [System.Serializable]
 public class DailyReward
 {
-    public int index;
-    public int gold;
 }

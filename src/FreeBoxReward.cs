@@ -4,6 +4,4 @@
 [System.Serializable]
 public class FreeBoxReward
 {
-    public int index;
-    public int count;
 }

@@ -4,6 +4,4 @@
 [System.Serializable]
 public class FreeCoinReward
 {
-    public int index;
-    public int gold;
 }

@@ -4,6 +4,4 @@
 [System.Serializable]
 public class PackageItem
 {
-    public int index;
-    public int gold;
 }
