@@ -709,7 +709,8 @@ public class MatchManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Each move left turns a random normal piece into a line piece that bursts.
+    /// Each move left turns a random normal piece into a line piece that bursts; when no normal
+    /// piece is left the board falls and refills first.
     /// </summary>
     private IEnumerator Co_BonusTime()
     {
@@ -720,7 +721,12 @@ public class MatchManager : MonoBehaviour
         yield return new WaitForSeconds(1f);
         while (m_CSD.limit_Move > 0)
         {
-            List<Board> normals = m_Boards.Cast<Board>().Where(c => c.m_Cage == null && c.m_Item != null && !c.m_Item.m_IsBrust && c.m_Item.m_Type == ItemType.Normal).ToList();
+            List<Board> normals = BonusNormals();
+            if (normals.Count == 0)
+            {
+                yield return Co_Resolve(null, null, true);
+                normals = BonusNormals();
+            }
             if (normals.Count == 0)
                 break;
 
@@ -735,6 +741,11 @@ public class MatchManager : MonoBehaviour
 
         ComboCnt = 0;
         yield return Co_Resolve(null, null, true);
+    }
+
+    private List<Board> BonusNormals()
+    {
+        return m_Boards.Cast<Board>().Where(c => c.m_Cage == null && c.m_Item != null && !c.m_Item.m_IsBrust && c.m_Item.m_Type == ItemType.Normal).ToList();
     }
 
     private IEnumerator Co_GameFail()

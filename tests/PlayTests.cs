@@ -67,6 +67,7 @@ public class PlayTests
 
         screen = run.Run("click TutorialManager.OnClick_Skip", "wait 1", "press 3 6 down", "wait 15", "show");
         Assert.Contains("popup: PopupGameClear", screen);
+        Assert.Contains("MoveLabel: 0", screen);
         Assert.Contains("m_Info: Stars 3", screen);
 
         screen = run.Run("click GameResultPop.CloseClick", "wait 1", "show");
