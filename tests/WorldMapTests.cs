@@ -200,4 +200,17 @@ public class WorldMapTests
         Assert.Contains("Stage: 1 STAGE", screen);
         Assert.Empty(EngineLoop.Exceptions);
     }
+
+    [Fact]
+    public void PartOnesDailyMissionPlaysItsOwnStage()
+    {
+        GameRun run = Map(0, 15);
+        SecurityPlayerPrefs.SetInt("CurrenPart", 1);
+        run = run.Restart();
+        string screen = run.Run("wait 5", "click WorldMapUI.ButtonClick Mission", "wait 1", "click NormalPop.ExitClick", "wait 2", "show");
+
+        Assert.Contains("Stage: S1 STAGE", screen);
+        Assert.Contains("Goal1/m_Label: 11", screen);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
 }
