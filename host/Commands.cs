@@ -157,6 +157,11 @@ public static class Commands
             output.WriteLine("no piece at " + x + "," + y);
             return;
         }
+        if (Popup_Manager.INSTANCE.popup_stack.Any(p => p.activeInHierarchy))
+        {
+            output.WriteLine("covered by a popup at " + x + "," + y);
+            return;
+        }
         GameObject piece = board.m_Item.gameObject;
         if (Covered(piece))
         {

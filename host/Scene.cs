@@ -22,6 +22,7 @@ public static class Scene
     {
         PlayerPrefs.FilePath = prefsFile;
         PlayerPrefs.Reload();
+        GPGS_Manager.Instance.SignIn();
         UnityEngine.Random.InitState(seed);
         Build();
     }
@@ -373,7 +374,6 @@ public static class Scene
         reverse.IsLoop = true;
         Add<Rotate>("Wheel", truck).Speed = 90f;
         Add<Follow>("Marker", world).FollowObj = truck;
-        animations.m_ListWorldAnimation = new List<WorldObjectAnimation> { jump, rocking, reverse };
 
         MyTweenerActor shared = Add<MyTweenerActor>("StarShine", animations.gameObject);
         shared.IsPublicObj = true;
@@ -382,11 +382,16 @@ public static class Scene
         TweenScale tween = shine.AddComponent<TweenScale>();
         tween.style = UITweener.Style.PingPong;
         tween.duration = 0.5f;
+        tween.from = Vector3.one * 0.8f;
+        tween.to = Vector3.one * 1.2f;
         shared.Tweeners = new UITweener[0];
         shared.Images = new SpriteRenderer[0];
         shared.Sprites = new UISprite[0];
         animations.m_ListEffectActor = new List<MyTweenerActor> { shared };
-        Add<EffectActpr>("StarEffect", world).EffectName = "StarShine";
+        EffectActpr star = Add<EffectActpr>("StarEffect", world);
+        star.EffectName = "StarShine";
+        star.IsLoop = true;
+        animations.m_ListWorldAnimation = new List<WorldObjectAnimation> { jump, rocking, reverse, star };
     }
 
     static GameObject Particles(string name)

@@ -21,11 +21,12 @@ public class AnimationTests
         Reverse reverse = UnityEngine.Object.FindObjectOfType<Reverse>();
         Rotate rotate = UnityEngine.Object.FindObjectOfType<Rotate>();
         Follow follow = UnityEngine.Object.FindObjectOfType<Follow>();
+        Transform star = UnityEngine.Object.FindObjectOfType<EffectActpr>().AnimationActor.Tweeners[0].transform;
         AnimationManager.Instance.OnPlay();
         float startY = 0f;
         float startZ = rotate.transform.localEulerAngles.z;
         float startTime = Time.time;
-        List<float> scales = new List<float>(), heights = new List<float>(), tilts = new List<float>(), flips = new List<float>();
+        List<float> scales = new List<float>(), heights = new List<float>(), tilts = new List<float>(), flips = new List<float>(), stars = new List<float>();
         Vector3 truck = follow.FollowObj.transform.position;
         int followed = 0;
         float flip = -1f;
@@ -33,6 +34,7 @@ public class AnimationTests
         {
             EngineLoop.RunFrame();
             scales.Add(spring.transform.localScale.y);
+            stars.Add(star.localScale.x);
             heights.Add(jump.transform.localPosition.y);
             tilts.Add(Mathf.DeltaAngle(0f, rocking.transform.localEulerAngles.z));
             if (reverse.transform.localEulerAngles.y == flip)
@@ -49,6 +51,7 @@ public class AnimationTests
         }
 
         Spans(scales, spring.MinScale, spring.MaxScale);
+        Spans(stars, 0.8f, 1.2f);
         Spans(heights, startY, startY + jump.UpMove);
         Assert.Equal(startY, heights.Last(), 3);
         Spans(tilts, rocking.RotateZ_Min, rocking.RotateZ_Max);
@@ -84,9 +87,9 @@ public class AnimationTests
     {
         WorldMap();
         MyTweenerActor shared = AnimationManager.EffectActors["StarShine"];
-        EffectActpr once = UnityEngine.Object.FindObjectOfType<EffectActpr>();
-        EffectActpr looping = UnityEngine.Object.Instantiate(once);
-        looping.IsLoop = true;
+        EffectActpr looping = UnityEngine.Object.FindObjectOfType<EffectActpr>();
+        EffectActpr once = UnityEngine.Object.Instantiate(looping);
+        once.IsLoop = false;
         EngineLoop.Run(0.1f);
 
         once.Actor();

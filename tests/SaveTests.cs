@@ -14,9 +14,7 @@ public class SaveTests
     {
         GPGS_Manager.Instance.Reported.Clear();
         GameRun run = new GameRun();
-        run.Run("wait 5");
-        GameRun.Game.m_GameData.LoginChk = true;
-        Assert.Contains("popup: PopupGameClear", WorldMapTests.Clear(run, "wait 0"));
+        Assert.Contains("popup: PopupGameClear", WorldMapTests.Clear(run, "wait 5"));
         int stars = MatchManager.Instance.m_Star;
         Assert.Contains("ACHIEVEMENT_STAGE_ID_0=100", GPGS_Manager.Instance.Reported);
         Assert.Contains("LEADERBOARD_ID_0=" + MatchManager.Instance.m_Score, GPGS_Manager.Instance.Reported);
@@ -67,6 +65,7 @@ public class SaveTests
         run.Run("wait 5");
         GameManager game = GameRun.Game;
         GPGS_Manager.Instance.Reported.Clear();
+        game.m_GameData.LoginChk = false;
         game.GPGS_AchivenmentCompare(AchievementType.Combo, 15);
         game.GPGS_LeaderBoardUpdate(0, 5000);
         Assert.Empty(GPGS_Manager.Instance.Reported);
@@ -81,7 +80,6 @@ public class SaveTests
         Assert.Equal(7, GameRun.Game.AcvNextCombo);
 
         game = GameRun.Game;
-        game.m_GameData.LoginChk = true;
         for (int i = 0; i < 4; i++)
         {
             game.GPGS_AchivenmentCompare(AchievementType.Combo, 15);

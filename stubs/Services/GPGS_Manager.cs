@@ -1,4 +1,4 @@
-// Stand-in for the Google Play Games manager: records scores and achievements; keeps saved games in a local folder.
+// Stand-in for the Google Play Games manager: signs in, records scores and achievements; keeps saved games in a local folder.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,6 +14,14 @@ public class GPGS_Manager
 
     /// <summary>Each report as "id=value".</summary>
     public List<string> Reported = new List<string>();
+
+    /// <summary>The Play Games sign-in at start: it succeeds and saves the game's Login flag, so the saved data load finds it.</summary>
+    public void SignIn()
+    {
+        SecurityPlayerPrefs.SetBool("Login", true);
+        SecurityPlayerPrefs.Save();
+        Console.WriteLine("[GPGS] signed in");
+    }
 
     public void ReportScore(string id, long value)
     {
