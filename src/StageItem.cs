@@ -63,8 +63,8 @@ public class StageItem : MonoBehaviour
     }
 
     /// <summary>
-    /// NGUI's click. The newest stage must pass the gateway to the next one; playing it makes the
-    /// truck move on after a clear (nextplaychk).
+    /// NGUI's click: plays a stage up to the newest; playing the newest makes the truck move on after
+    /// a clear (nextplaychk).
     /// </summary>
     private void OnClick()
     {
@@ -77,10 +77,6 @@ public class StageItem : MonoBehaviour
         mgr.nowPart = stagePart;
         mgr.stageclickchk = true;
         mgr.nextplaychk = StageNumber == mgr.TotalnowStage;
-        if (mgr.nextplaychk && !mgr.GateWayChk())
-        {
-            return;
-        }
         GameManager.Instance.SetGameState(GAMESTATE.ThreeMatch);
         GameManager.Instance.GameStart(StageNumber + 1);
     }

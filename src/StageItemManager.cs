@@ -263,7 +263,7 @@ public class StageItemManager : MonoBehaviour
             if (TotalnowStage == TotalStage[i].StageNumber && TotalStage[i].acquiredStar > 0)
             {
                 // The first condition keeps CurrentStageSetting from advancing past the last path.
-                if (CurrentPart < motionPath.Length - 1 && CurrentStage + 1 >= StageCount[CurrentPart] - 1)
+                if (CurrentPart < motionPath.Length - 1 && CurrentStage + 1 >= StageCount[CurrentPart] - 1 && GateWayChk())
                 {
                     TotalnowStage++;
                     CurrentStageSetting();
@@ -503,6 +503,7 @@ public class StageItemManager : MonoBehaviour
             }
         }
         carportclick = false;
+        stageclickchk = false;
         arrivedeffect.gameObject.SetActive(false);
         arrivedeffect.Stop();
     }
@@ -564,6 +565,13 @@ public class StageItemManager : MonoBehaviour
     {
         if (!laststagechk)
         {
+            // Held by a gateway, the truck and the progress stay on the cleared stage.
+            if (!GateWayChk())
+            {
+                GameManager.Instance.newstageclear = false;
+                nextplaychk = false;
+                return;
+            }
             CharactermoveStart();
         }
     }
@@ -703,11 +711,19 @@ public class StageItemManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Skips the truck animation. The stars are applied, any chest on the current stage pays out
+    /// Skips the truck animation when the gateway lets it on. The stars are applied, any chest on the current stage pays out
     /// and is saved at once, then progress advances, is saved, and the next level starts.
     /// </summary>
     public void DirNextStage()
     {
+        // Held by a gateway, the stage closes to the map as Close does, with no move on.
+        if (!GateWayChk())
+        {
+            nextplaychk = false;
+            MatchManager.Instance.EndGame();
+            return;
+        }
+        stageclickchk = false;
         TotalStage[nowplaystage].DirachiveStarSetting(rewardstar);
         foreach (StageItem item in GoldBoxStage)
         {

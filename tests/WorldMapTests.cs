@@ -142,16 +142,34 @@ public class WorldMapTests
     }
 
     [Fact]
-    public void AGatewayBlocksTheWayUntilTheStarsAreThere()
+    public void AGatewayHoldsTheTruckAfterAClearUntilTheStarsAreThere()
     {
-        GameRun run = Map(4, 11);
-        string screen = run.Run("touch Stage 5", "wait 1", "show");
+        GameRun run = Map(4, 6);
+        Clear(run, "touch Stage 5");
+        string screen = run.Run("click GameResultPop.CloseClick", "wait 5", "show");
         Assert.StartsWith("state: WorldMap", screen);
-        Assert.Contains("PopupGateWay/startxt: 11 / 12", screen);
+        Assert.Contains($"PopupGateWay/startxt: {GameRun.Game.m_GameData.MyStar} / 12", screen);
+        Assert.Equal(4, SecurityPlayerPrefs.GetInt("CurrentStage", 0));
+        Assert.DoesNotContain("STAGE", run.Run("click GateWayPop.ExitClick", "wait 1", "touch Stage 6", "wait 1", "show"));
 
-        run.Run("click GateWayPop.ExitClick", "wait 1");
         GameRun.Game.m_GameData.MyStar = 12;
-        Assert.Contains("Stage: 5 STAGE", run.Run("touch Stage 5", "wait 1", "show"));
+        Clear(run, "touch Stage 5");
+        Assert.Contains("Stage: 6 STAGE", run.Run("click GameResultPop.CloseClick", "wait 5", "show"));
+    }
+
+    [Fact]
+    public void AfterATappedStageAndNextTheMapPutsTheTruckOnTheSavedProgress()
+    {
+        GameRun run = Map(2, 6);
+        Clear(run, "touch Stage 3");
+        run.Run("click GameResultPop.NextClick", "wait 1", "click MissionPop.Click_MissionPop", "wait 1",
+            "click UI_ThreeMatch.ButtonClick Pause", "wait 1", "click PausePop.QuitClick", "wait 2");
+        Assert.StartsWith("state: WorldMap", run.Run("show"));
+        Vector3 truck = StageItemManager.Instance.Character.transform.position;
+
+        run.Run("click WorldMapUI.ButtonClick MyTruck");
+        Assert.Equal(StageItemManager.Instance.Character.transform.position, truck);
+        Assert.Equal(3, SecurityPlayerPrefs.GetInt("CurrentStage", 0));
     }
 
     [Fact]
