@@ -62,10 +62,10 @@ public class PlayTests
         GameRun run = new GameRun();
         string screen = run.Run("wait 5", "click MissionPop.Click_MissionPop", "wait 1", "press 4 5 up", "wait 3", "show");
         Assert.Contains("MoveLabel: 19", screen);
-        Assert.Contains("ScoreLabel: 680", screen);
-        Assert.Contains("Goal1/m_Label: 5", screen);
+        Assert.Contains("ScoreLabel: 320", screen);
+        Assert.Contains("Goal1/m_Label: 2", screen);
 
-        screen = run.Run("click TutorialManager.OnClick_Skip", "wait 1", "press 3 6 down", "wait 15", "show");
+        screen = run.Run("click TutorialManager.OnClick_Skip", "wait 1", "press 3 1 down", "wait 3", "press 1 2 right", "wait 15", "show");
         Assert.Contains("popup: PopupGameClear", screen);
         Assert.Contains("m_Info: Stars 3", screen);
 

@@ -36,13 +36,13 @@ public class TutorialTests
         Assert.Contains(Text(302), screen);
         Assert.Contains("Btn_Next/NextText: " + Singleton<TableDataManager>.Instance.GetLocalizeText(303), screen);
         Assert.DoesNotContain("finger at", screen);
-        Assert.Contains("covered by the tutorial at 2,4", run.Run("press 2 4 up"));
+        Assert.Contains("covered by the tutorial at 7,0", run.Run("press 7 0 down"));
 
         // Next hides the last page; the tutorial ends when the next swap reaches the Shuffle step.
         screen = run.Run("click TutorialManager.OnClick_Next", "wait 1", "show");
         Assert.DoesNotContain("TalkBox", screen);
         Assert.True(TutorialManager.Instance.isTutorial);
-        Assert.DoesNotContain("covered", run.Run("press 2 4 up", "wait 1"));
+        Assert.DoesNotContain("covered", run.Run("press 7 0 down", "wait 1"));
         Assert.False(TutorialManager.Instance.isTutorial);
         Assert.Empty(EngineLoop.Exceptions);
     }

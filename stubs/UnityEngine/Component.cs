@@ -84,7 +84,7 @@ namespace UnityEngine
         {
             if (!m_GameObject.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                Debug.LogError("StartCoroutine on '" + name + "' ignored: its GameObject is inactive.");
                 return null;
             }
             Coroutine c = new Coroutine(this, routine);

@@ -68,7 +68,7 @@ namespace UnityEngine
                 if (i.m_Owner.m_Destroyed) { s_Invokes.Remove(i); continue; }
                 MethodInfo m = FindMessage(i.m_Owner.GetType(), i.m_Method);
                 if (m != null) Call(i.m_Owner, m, null);
-                else Debug.LogError("Trying to Invoke method: " + i.m_Owner.GetType().Name + "." + i.m_Method + " couldn't be called.");
+                else Debug.LogError("Invoke: " + i.m_Owner.GetType().Name + " has no method " + i.m_Method + ".");
             }
             foreach (MonoBehaviour b in behaviours) if (b.m_Started && b.m_Live && !b.m_Destroyed) SendLife(b, "LateUpdate");
             DG.Tweening.DOTween.Tick(Time.timeScale / 60.0);
@@ -121,7 +121,7 @@ namespace UnityEngine
                 if (t.m_Parent != null) t.m_Parent.m_Children.Remove(t);
                 t.m_Parent = null;
             }
-            else if (obj is Transform) Debug.LogError("Can't destroy Transform component of '" + obj.name + "'.");
+            else if (obj is Transform) Debug.LogError("Destroy ignored for the Transform of '" + obj.name + "': destroy its GameObject instead.");
             else if (obj is Component c)
             {
                 c.ActiveChanged(false);

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Mathf and Random (seedable xorshift128).
+// Stand-in for the Unity engine's Mathf and Random (seedable xorshift).
 using System;
 
 namespace UnityEngine
@@ -22,23 +22,23 @@ namespace UnityEngine
     /// <summary>Seedable generator; Range(int, int) excludes the maximum.</summary>
     public static class Random
     {
-        static uint s0, s1, s2, s3;
+        static uint s_State;
         static Random() { InitState(Environment.TickCount); }
 
+        /// <summary>The same seed gives the same numbers; a few steps spread small seeds over all the bits.</summary>
         public static void InitState(int seed)
         {
-            s0 = (uint)seed;
-            s1 = s0 * 1812433253u + 1u;
-            s2 = s1 * 1812433253u + 1u;
-            s3 = s2 * 1812433253u + 1u;
+            s_State = (uint)seed ^ 0xA5A5A5A5u;
+            if (s_State == 0) s_State = 1;
+            for (int i = 0; i < 8; i++) Next();
         }
 
         static uint Next()
         {
-            uint t = s0 ^ (s0 << 11);
-            s0 = s1; s1 = s2; s2 = s3;
-            s3 = s3 ^ (s3 >> 19) ^ t ^ (t >> 8);
-            return s3;
+            s_State ^= s_State << 13;
+            s_State ^= s_State >> 17;
+            s_State ^= s_State << 5;
+            return s_State;
         }
 
         public static float value { get { return (Next() & 0x7FFFFF) / 8388607f; } }
