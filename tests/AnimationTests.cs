@@ -24,12 +24,12 @@ public class AnimationTests
         AnimationManager.Instance.OnPlay();
         float startY = 0f;
         float startZ = rotate.transform.localEulerAngles.z;
-        float startTime = Time.time;
+        int frames = 240;
         List<float> scales = new List<float>(), heights = new List<float>(), tilts = new List<float>(), flips = new List<float>();
         Vector3 truck = follow.FollowObj.transform.position;
         int followed = 0;
         float flip = -1f;
-        for (int i = 0; i < 240; i++)
+        for (int i = 0; i < frames; i++)
         {
             EngineLoop.RunFrame();
             scales.Add(spring.transform.localScale.y);
@@ -55,7 +55,7 @@ public class AnimationTests
         Assert.All(flips, y => Assert.True(y == 0f || y == 180f));
         Assert.Contains(0f, flips);
         Assert.Contains(180f, flips);
-        Assert.Equal(Mathf.Repeat(startZ + rotate.Speed * (Time.time - startTime), 360f), rotate.transform.localEulerAngles.z, 2);
+        Assert.Equal(Mathf.Repeat(startZ + rotate.Speed * frames * Time.deltaTime, 360f), rotate.transform.localEulerAngles.z, 2);
         Assert.True(followed > 60);
         Assert.Empty(EngineLoop.Exceptions);
     }

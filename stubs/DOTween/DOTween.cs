@@ -32,18 +32,18 @@ namespace DG.Tweening
             });
         }
 
-        public static int Kill(object targetOrId, bool complete = false)
+        public static int Kill(object targetOrId)
         {
             int n = 0;
             foreach (Tween t in s_Tweens.ToArray())
-                if (t.m_Active && Equals(t.m_Target, targetOrId)) { t.KillTween(complete); n++; }
+                if (t.m_Active && Equals(t.m_Target, targetOrId)) { t.m_Active = false; n++; }
             return n;
         }
 
-        public static int KillAll(bool complete = false)
+        public static int KillAll()
         {
             int n = s_Tweens.Count;
-            foreach (Tween t in s_Tweens.ToArray()) t.KillTween(complete);
+            foreach (Tween t in s_Tweens) t.m_Active = false;
             s_Tweens.Clear();
             return n;
         }

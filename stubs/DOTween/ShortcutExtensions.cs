@@ -62,6 +62,6 @@ namespace DG.Tweening
             });
         }
 
-        public static int DOKill(this Component target, bool complete = false) { return DOTween.Kill(target, complete); }
+        public static int DOKill(this Component target) { return DOTween.Kill(target); }
     }
 }

@@ -73,21 +73,6 @@ namespace DG.Tweening
 
         internal abstract void Startup();
         internal abstract void Apply(int loop, float fraction, double inLoop);
-
-        /// <summary>Goes to the end and fires OnComplete.</summary>
-        internal void DoComplete()
-        {
-            if (!m_Active || Loops < 0) return;
-            Goto(FullDuration);
-            Finish();
-        }
-
-        internal void KillTween(bool complete)
-        {
-            if (!m_Active) return;
-            if (complete) { DoComplete(); return; }
-            m_Active = false;
-        }
     }
 
     /// <summary>A tween of one value; the setup captures the start and returns the applier.</summary>
@@ -180,6 +165,6 @@ namespace DG.Tweening
     /// <summary>Tween control; every call ignores a null tween, as the scripts rely on.</summary>
     public static class TweenExtensions
     {
-        public static void Kill(this Tween t, bool complete = false) { if (t != null) t.KillTween(complete); }
+        public static void Kill(this Tween t) { if (t != null) t.m_Active = false; }
     }
 }

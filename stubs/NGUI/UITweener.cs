@@ -1,54 +1,32 @@
 // Stand-in for NGUI's UITweener: the base of NGUI's tweens, run on the engine's clock while enabled.
 using UnityEngine;
 
-/// <summary>Moves a factor from 0 to 1 over duration after delay, once, looping or ping-ponging.</summary>
+/// <summary>Moves a factor from 0 to 1 over duration, once or ping-ponging.</summary>
 public abstract class UITweener : MonoBehaviour
 {
-    public enum Style { Once, Loop, PingPong }
+    public enum Style { Once, PingPong }
 
     public Style style = Style.Once;
     public float duration = 1f;
-    public float delay;
 
     private float m_Factor;
-    private float m_Wait = -1f;
     private float m_Direction = 1f;
 
     /// <summary>Applies the tween at factor 0 (start) to 1 (end).</summary>
     protected abstract void OnUpdate(float factor);
 
-    /// <summary>Back to the start, waiting the delay again.</summary>
+    /// <summary>Back to the start.</summary>
     public void ResetToBeginning()
     {
         m_Direction = 1f;
         m_Factor = 0f;
-        m_Wait = delay;
         OnUpdate(0f);
     }
 
     void Update()
     {
-        if (m_Wait < 0f)
-        {
-            m_Wait = delay;
-        }
-        float dt = Time.deltaTime;
-        if (m_Wait > 0f)
-        {
-            m_Wait -= dt;
-            if (m_Wait > 0f)
-            {
-                return;
-            }
-            dt = -m_Wait;
-            m_Wait = 0f;
-        }
-        m_Factor += (duration > 0f ? dt / duration : 1f) * m_Direction;
-        if (style == Style.Loop)
-        {
-            m_Factor -= Mathf.Floor(m_Factor);
-        }
-        else if (style == Style.PingPong && (m_Factor > 1f || m_Factor < 0f))
+        m_Factor += (duration > 0f ? Time.deltaTime / duration : 1f) * m_Direction;
+        if (style == Style.PingPong && (m_Factor > 1f || m_Factor < 0f))
         {
             m_Factor = m_Factor > 1f ? 2f - m_Factor : -m_Factor;
             m_Direction = -m_Direction;

@@ -95,8 +95,7 @@ namespace UnityEngine
 
         public void StopAllCoroutines() { foreach (Coroutine c in EngineLoop.s_Coroutines.ToArray()) if (c.m_Owner == this) c.Stop(); }
 
-        public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, -1f); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineLoop.s_Invokes.Add(new EngineLoop.Invocation { m_Owner = this, m_Method = methodName, m_Due = EngineLoop.s_Time + time, m_Rate = repeatRate, m_Frame = EngineLoop.s_Frame }); }
+        public void Invoke(string methodName, float time) { EngineLoop.s_Invokes.Add(new EngineLoop.Invocation { m_Owner = this, m_Method = methodName, m_Due = EngineLoop.s_Time + time, m_Frame = EngineLoop.s_Frame }); }
         public void CancelInvoke() { EngineLoop.s_Invokes.RemoveAll(i => i.m_Owner == this); }
     }
 
@@ -175,12 +174,9 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    public abstract class CustomYieldInstruction : IEnumerator
+    public abstract class CustomYieldInstruction
     {
         public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
     }
 
     public sealed class WaitUntil : CustomYieldInstruction

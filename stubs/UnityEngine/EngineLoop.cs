@@ -10,7 +10,6 @@ namespace UnityEngine
     {
         public static float timeScale = 1f;
         public static float deltaTime { get { return EngineLoop.FrameStep * timeScale; } }
-        public static float time { get { return (float)EngineLoop.s_Time; } }
         public static float realtimeSinceStartup { get { return (float)EngineLoop.s_Unscaled; } }
     }
 
@@ -36,7 +35,6 @@ namespace UnityEngine
             public MonoBehaviour m_Owner;
             public string m_Method;
             public double m_Due;
-            public float m_Rate;
             public int m_Frame;
         }
 
@@ -64,8 +62,8 @@ namespace UnityEngine
             foreach (Invocation i in s_Invokes.ToArray())
             {
                 if (i.m_Frame >= s_Frame || s_Time < i.m_Due - Eps || !s_Invokes.Contains(i)) continue;
-                if (i.m_Rate > 0f) i.m_Due += i.m_Rate; else s_Invokes.Remove(i);
-                if (i.m_Owner.m_Destroyed) { s_Invokes.Remove(i); continue; }
+                s_Invokes.Remove(i);
+                if (i.m_Owner.m_Destroyed) continue;
                 MethodInfo m = FindMessage(i.m_Owner.GetType(), i.m_Method);
                 if (m != null) Call(i.m_Owner, m, null);
                 else Debug.LogError("Invoke: " + i.m_Owner.GetType().Name + " has no method " + i.m_Method + ".");

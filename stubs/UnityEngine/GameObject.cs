@@ -14,12 +14,11 @@ namespace UnityEngine
         internal bool m_ActiveSelf = true;
         Transform m_Transform;
 
-        public GameObject(string name, params Type[] components)
+        public GameObject(string name)
         {
             this.name = name;
             m_Transform = (Transform)Attach(typeof(Transform));
             EngineLoop.s_GameObjects.Add(this);
-            foreach (Type t in components) AddComponent(t);
         }
 
         public Transform transform { get { return m_Transform; } }

@@ -14,8 +14,7 @@ namespace UnityEngine
             return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
         }
 
-        public static Object Load(string path, Type type) { return typeof(TextAsset).IsAssignableFrom(type) || type == typeof(Object) ? Load(path) : null; }
-        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
+        public static T Load<T>(string path) where T : Object { return Load(path) as T; }
     }
 
     public class TextAsset : Object
