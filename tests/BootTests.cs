@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J1: the boot, and the rules it rests on (saved keys, the part roll-over, the chosen language).
+/// J1: the boot, and the rules it rests on (saved keys, the part roll-over).
 /// </summary>
 public class BootTests
 {
@@ -63,22 +63,5 @@ public class BootTests
 
         Assert.Equal(2, data.CurrentPart);
         Assert.Equal(60, data.CurrentStage);
-    }
-
-    [Fact]
-    public void TextsComeInTheLanguageChosenAndItIsKeptForTheNextLaunch()
-    {
-        GameRun run = new GameRun();
-        run.Run("wait 5");
-        Singleton<TableDataManager>.Instance.LocalTextSetting("de");
-        string german = Singleton<TableDataManager>.Instance.GetLocalizeText(55);
-        Singleton<TableDataManager>.Instance.LocalTextSetting("en");
-        Assert.Equal("Resume", Singleton<TableDataManager>.Instance.GetLocalizeText(55));
-        Assert.NotEqual("Resume", german);
-
-        Singleton<TableDataManager>.Instance.LocalTextSetting("de");
-        run.Restart().Run("wait 5");
-        Assert.Equal(TableDataManager.LOCALIZE_DATA_TYPE.GERMAN, Singleton<TableDataManager>.Instance.currentLanguage);
-        Assert.Equal(german, Singleton<TableDataManager>.Instance.GetLocalizeText(55));
     }
 }

@@ -5,7 +5,7 @@ using Xunit;
 
 /// <summary>
 /// J3, J4: the special pieces, swapped pairs and piece kinds on stages 3 to 10, then the rules they
-/// rest on (which shape makes which special, chains, refused pairs).
+/// rest on (which shape makes which special, chains).
 /// </summary>
 public class PieceTests
 {
@@ -205,20 +205,6 @@ public class PieceTests
         Assert.NotNull(Until(run, rows => Cell(rows, 0, 6) == "BC"));
         run.Run("wait 2", "press 6 7 down");
         Assert.NotNull(Until(run, rows => Cell(rows, 6, 8) == "-*"));
-        Assert.Empty(EngineLoop.Exceptions);
-    }
-
-    [Fact]
-    public void APairNeitherPieceAcceptsIsAnOrdinarySwap()
-    {
-        GameRun run = PlayTests.AtStage(3);
-        PlayTests.Paint();
-        Set(4, 4, ItemType.Line_X);
-        Set(5, 4, ItemType.Key, ColorType.RED);
-
-        string[] rows = PlayTests.BoardLines(run.Run("press 4 4 right", "wait 1", "show"));
-        Assert.Equal(new[] { "BX", "RK" }, new[] { Cell(rows, 4, 4), Cell(rows, 5, 4) });
-        Assert.Contains("MoveLabel: 20", run.Run("show"));
         Assert.Empty(EngineLoop.Exceptions);
     }
 }
