@@ -10,7 +10,6 @@ namespace UnityEngine
     {
         public static float timeScale = 1f;
         public static float deltaTime { get { return EngineLoop.FrameStep * timeScale; } }
-        public static float time { get { return (float)EngineLoop.s_Time; } }
         public static float realtimeSinceStartup { get { return (float)EngineLoop.s_Unscaled; } }
     }
 
@@ -36,7 +35,6 @@ namespace UnityEngine
             public MonoBehaviour m_Owner;
             public string m_Method;
             public double m_Due;
-            public float m_Rate;
             public int m_Frame;
         }
 
@@ -64,11 +62,11 @@ namespace UnityEngine
             foreach (Invocation i in s_Invokes.ToArray())
             {
                 if (i.m_Frame >= s_Frame || s_Time < i.m_Due - Eps || !s_Invokes.Contains(i)) continue;
-                if (i.m_Rate > 0f) i.m_Due += i.m_Rate; else s_Invokes.Remove(i);
-                if (i.m_Owner.m_Destroyed) { s_Invokes.Remove(i); continue; }
+                s_Invokes.Remove(i);
+                if (i.m_Owner.m_Destroyed) continue;
                 MethodInfo m = FindMessage(i.m_Owner.GetType(), i.m_Method);
                 if (m != null) Call(i.m_Owner, m, null);
-                else Debug.LogError("Trying to Invoke method: " + i.m_Owner.GetType().Name + "." + i.m_Method + " couldn't be called.");
+                else Debug.LogError("Invoke: " + i.m_Owner.GetType().Name + " has no method " + i.m_Method + ".");
             }
             foreach (MonoBehaviour b in behaviours) if (b.m_Started && b.m_Live && !b.m_Destroyed) SendLife(b, "LateUpdate");
             DG.Tweening.DOTween.Tick(Time.timeScale / 60.0);
@@ -121,7 +119,7 @@ namespace UnityEngine
                 if (t.m_Parent != null) t.m_Parent.m_Children.Remove(t);
                 t.m_Parent = null;
             }
-            else if (obj is Transform) Debug.LogError("Can't destroy Transform component of '" + obj.name + "'.");
+            else if (obj is Transform) Debug.LogError("Destroy ignored for the Transform of '" + obj.name + "': destroy its GameObject instead.");
             else if (obj is Component c)
             {
                 c.ActiveChanged(false);
