@@ -711,8 +711,9 @@ public class StageItemManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Skips the truck animation when the gateway lets it on. The stars are applied, any chest on the current stage pays out
-    /// and is saved at once, then progress advances, is saved, and the next level starts.
+    /// Skips the truck animation when the gateway lets it on. The stars are applied, any chest on
+    /// the current stage pays out and is saved at once, then progress advances, is saved, and the
+    /// next level starts.
     /// </summary>
     public void DirNextStage()
     {
@@ -723,6 +724,7 @@ public class StageItemManager : MonoBehaviour
             MatchManager.Instance.EndGame();
             return;
         }
+        // The next stage starts with no tap, so the map places the truck when it is entered again.
         stageclickchk = false;
         TotalStage[nowplaystage].DirachiveStarSetting(rewardstar);
         foreach (StageItem item in GoldBoxStage)
