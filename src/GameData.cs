@@ -380,11 +380,11 @@ public class GameData
     /// <param name="isGoogleLoad"></param>
     public void SetBestStarCount(int stage, int starCount, bool isGoogleLoad = false)
     {
-        // A stage's first entry is taken as given, even if lower than its SSD record. After that,
-        // the value only ever rises.
+        // A loader's first entry for a stage is taken as given; otherwise the value never falls
+        // below the stage's SSD record, and after that it only ever rises.
         if (!BestStars.ContainsKey(stage))
         {
-            BestStars.Add(stage, starCount);
+            BestStars.Add(stage, isGoogleLoad ? starCount : Mathf.Max(starCount, SSD_GetData(stage).BestStartCnt));
         }
         else
         {
@@ -425,13 +425,12 @@ public class GameData
 
     {
 
-        // Each stage record is replaced by a new SSD carrying only BestStartCnt. The record's
-        // other fields return to their SSD defaults.
+        // Each stage record takes its BestStartCnt from the string and keeps its other fields.
         for (int i = 1; i <= BestStartData.Length; i++)
 
         {
 
-            SSD sd = new SSD();
+            SSD sd = SSD_GetData(i);
 
             sd.BestStartCnt = (BestStartData[i - 1] - '0');
 

@@ -43,7 +43,7 @@ public class SaveTests
         data.SSD_Save(1, new SSD { BestStartCnt = 3 });
         data.SSD_Save(2, new SSD { BestStartCnt = 2 });
         run.Run("click OptionPop.Save", "wait 1", "click NoticePop.ButtonClick", "wait 1");
-        data.SSD_Save(1, new SSD());
+        data.SSD_Save(1, new SSD { TotalPlayCnt = 4 });
         data.SSD_Save(2, new SSD());
         run.Run("click OptionPop.Load", "wait 1", "click NoticePop.ButtonClick", "wait 1");
 
@@ -53,7 +53,13 @@ public class SaveTests
         {
             Assert.Equal(data.BestStartData[i - 1] - '0', data.SSD_GetData(i).BestStartCnt);
         }
+        Assert.Equal(4, data.SSD_GetData(1).TotalPlayCnt);
         Assert.Contains("Stage 1: 3 stars", run.Restart().Run("wait 5", "show"));
+
+        GameData fresh = new GameData();
+        fresh.SetBestStarCount(1, 1);
+        Assert.Equal(3, fresh.GetBestStarCount(1));
+        Assert.StartsWith("3", fresh.BestStartData);
         GPGS_Manager.SaveFolder = folder;
         Assert.Empty(EngineLoop.Exceptions);
     }
