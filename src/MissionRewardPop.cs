@@ -82,8 +82,7 @@ public class MissionRewardPop : BackClickPop
 
             int itemindex = (int)List_Item[i];
 
-            // Each listed item adds one, whatever count the table gives for it.
-            GameManager.Instance.m_GameData.MyItemCnt[itemindex]++;
+            GameManager.Instance.m_GameData.MyItemCnt[itemindex] += List_ItemCnt[i];
 
             SecurityPlayerPrefs.SetInt("MyItem" + itemindex, GameManager.Instance.m_GameData.MyItemCnt[itemindex]);
         }

@@ -210,7 +210,7 @@ public class WorldMapTests
 
         screen = run.Run("click MissionRewardPop.RewardClick", "wait 1", "show");
         Assert.Contains("m_GoldLabel: 100", screen);
-        Assert.Equal(new[] { 3, 3, 2 }, GameRun.Game.m_GameData.MyItemCnt.ToArray());
+        Assert.Equal(new[] { 4, 3, 2 }, GameRun.Game.m_GameData.MyItemCnt.ToArray());
         Assert.Equal(0, GameRun.Game.m_GameData.NowMissionLevel);
 
         screen = run.Run("touch Stage 1", "wait 1", "click MissionPop.Click_MissionPop", "wait 1", "click TutorialManager.OnClick_Skip",
