@@ -54,13 +54,14 @@ public class OneButtonPopup : BackClickPop
     }
     public void OnOKClickButton()
     {
-        if (OKButtonAction != null)
-            OKButtonAction();
-
-        // The action is cleared after it runs so the next caller's popup can't fire it again.
+        // The action is cleared before it runs so the next caller's popup can't fire it again, and
+        // runs once this popup is closed, so it may set up and push another popup of its own.
+        System.Action action = OKButtonAction;
         OKButtonAction = null;
         gameObject.SetActive(false);
         Popup_Manager.INSTANCE.Popup_Pop();
+        if (action != null)
+            action();
     }
 
     public void Show()

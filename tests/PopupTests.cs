@@ -139,6 +139,17 @@ public class PopupTests
         Assert.Equal(new[] { 1, 1 }, new[] { ok, close });
         Assert.DoesNotContain("popup: PopupTwoButton", screen);
         Assert.Contains("popup: PopupOption", screen);
+
+        Popup_Manager.INSTANCE.popup_index = (int)PopupType.PopupOneButton;
+        OneButtonPopup.OKButtonAction = () =>
+        {
+            OneButtonPopup.OKButtonAction = () => ok++;
+            Popup_Manager.INSTANCE.Popup_Push();
+        };
+        Popup_Manager.INSTANCE.Popup_Push();
+        screen = run.Run("click OneButtonPopup.OnOKClickButton", "show", "click OneButtonPopup.OnOKClickButton");
+        Assert.Contains("popup: PopupOneButton", screen);
+        Assert.Equal(2, ok);
     }
 
     [Fact]
