@@ -11,7 +11,6 @@ public abstract class WorldObjectAnimation : MonoBehaviour
 
     public bool IsLoop = false;
 
-    [SerializeField]
     public abstract bool IsPlay { get; }
 
     public abstract void Actor();
