@@ -267,7 +267,7 @@ public class StageItemManager : MonoBehaviour
                 {
                     TotalnowStage++;
                     CurrentStageSetting();
-                    switch (GameManager.Instance.m_WorldData.m_DicMissionType[TotalnowStage.ToString()])
+                    switch (GameManager.Instance.m_WorldData.m_DicMissionType[(TotalnowStage + 1).ToString()])
                     {
                         case MissionType.OrderN:
                         case MissionType.OrderS:

@@ -152,6 +152,7 @@ public class TutorialManager : MonoBehaviour
     {
         MatchMgr = MatchManager.Instance;
         List_CurrentInfo = List_TutoInfo.FindAll(find => find.m_Stage == stage && find.m_Page >= start_page && find.m_Page <= end_page);
+        List_CurrentInfo.Sort((a, b) => a.m_Page.CompareTo(b.m_Page));
         if (List_CurrentInfo.Count == 0)
         {
             return false;

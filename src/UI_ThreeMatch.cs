@@ -388,7 +388,7 @@ public class UI_ThreeMatch : UI_Base
         sr.spriteName = GoalItem.GetMissionSpriteName(kind);
         sr.SetRect(0, 0, 72, 72);
 
-        Vector3 FirstPos = GameManager.Instance.MatchCamera.WorldToScreenPoint(target.transform.position) + GameManager.Instance.UICamera.transform.position;
+        Vector3 FirstPos = GameManager.Instance.MatchCamera.WorldToScreenPoint(target.transform.position);
         FirstPos = GameManager.Instance.UICamera.ScreenToWorldPoint(FirstPos);
         FirstPos.z = 0;
         sr.transform.position = FirstPos;
