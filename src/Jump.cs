@@ -61,6 +61,8 @@ public class Jump : WorldObjectAnimation {
 
     private void OnDisable()
     {
+        this.transform.DOKill();
+
         // A start position of exactly zero is treated as unset, so an object placed at the origin
         // is not moved back.
         if (m_StartPos != Vector3.zero)

@@ -51,8 +51,7 @@ public class MyTweenerActor : WorldObjectAnimation
 
     public void Init()
     {
-        // When tweeners are filled in the editor, RepeatTime is never derived and keeps its set
-        // value.
+        // Tweeners filled in the editor are kept as they are.
         if (Tweeners.Length == 0)
         {
             Tweeners = GetComponentsInChildren<UITweener>();
@@ -66,21 +65,21 @@ public class MyTweenerActor : WorldObjectAnimation
                     tween.enabled = false;
                 }
             }
+        }
 
-            // -1 means derive the cycle from the first tweener: a 0.5 second ping-pong gives 0.5 *
-            // 2 + 0.1 = 1.1 seconds.
-            if (RepeatTime == -1)
+        // -1 means derive the cycle from the first tweener: a 0.5 second ping-pong gives 0.5 *
+        // 2 + 0.1 = 1.1 seconds.
+        if (RepeatTime == -1)
+        {
+            // Init requires at least one UITweener among the children when none are set.
+            if (Tweeners[0].style == UITweener.Style.PingPong)
             {
-                // Init requires at least one UITweener among the children when none are set.
-                if (Tweeners[0].style == UITweener.Style.PingPong)
-                {
-                    RepeatTime = (Tweeners[0].duration * 2) + 0.1f;
+                RepeatTime = (Tweeners[0].duration * 2) + 0.1f;
 
-                }
-                else
-                {
-                    RepeatTime = Tweeners[0].duration;
-                }
+            }
+            else
+            {
+                RepeatTime = Tweeners[0].duration;
             }
         }
         if (Images.Length == 0)

@@ -45,6 +45,8 @@ public class Spring : WorldObjectAnimation {
 
     public void OnDisable()
     {
+        this.transform.DOKill();
+
         // A zero start scale is treated as unset and not restored.
         if (m_StartScale != Vector3.zero)
         {
