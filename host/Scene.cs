@@ -190,7 +190,7 @@ public static class Scene
         GameObject piece = Obj(type.ToString(), s_Prefabs);
         piece.AddComponent<SpriteRenderer>();
         Item item = (Item)piece.AddComponent(component);
-        item.m_ListSprite = Sprites(type.ToString(), 6);
+        item.m_ListSprite = Sprites(type.ToString(), MatchDefine.MaxColor);
         if (item is TimeBombItem bomb)
         {
             bomb.m_TextMesh = Add<TMPro.TextMeshPro>("Count", piece);

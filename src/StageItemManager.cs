@@ -517,7 +517,7 @@ public class StageItemManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns false, and shows popup 11, when the next stage is a gateway that needs more stars
+    /// Returns false, and shows the gateway popup, when the next stage is a gateway that needs more stars
     /// than the player has. If there is no next stage or no gateway, it returns true.
     /// </summary>
     public bool GateWayChk()
@@ -529,7 +529,7 @@ public class StageItemManager : MonoBehaviour
             NeedStar = GateWayStage.Find((StageItem r) => r.StageNumber == nextstage).NeedStar;
             if (NeedStar > GameManager.Instance.m_GameData.MyStar)
             {
-                Popup_Manager.INSTANCE.popup_index = 11;
+                Popup_Manager.INSTANCE.popup_index = (int)PopupType.PopupGateWay;
                 Popup_Manager.INSTANCE.Popup_Push();
                 result = false;
             }

@@ -203,10 +203,9 @@ public class TutorialManager : MonoBehaviour
 
         List<Vector3> List_Touch = new List<Vector3>();
         float cell_size = 70.3f;
-        // Converts the field's world position to cell units; dividing by 0.72 is tied to the
-        // world-to-UI scale of this layout.
-        float x_Length = MatchMgr.GameField.transform.position.x / 0.72f;
-        float y_Length = MatchMgr.GameField.transform.position.y / 0.72f;
+        // Converts the field's world position to cell units.
+        float x_Length = MatchMgr.GameField.transform.position.x / MatchDefine.BoardWidth;
+        float y_Length = MatchMgr.GameField.transform.position.y / MatchDefine.BoardHeight;
         float dist_xy = cell_size / 2;
         for (int i = 0; i < CurrentInfo.List_MaskBoard.Count; i++)
         {

@@ -175,12 +175,12 @@ public class UI_ThreeMatch : UI_Base
             case "Pause":
                 if (MatchMgr.m_StepType == StepType.Switching)
                 {
-                    Popup_Manager.INSTANCE.popup_index = 17;
+                    Popup_Manager.INSTANCE.popup_index = (int)PopupType.PopupPause;
                     Popup_Manager.INSTANCE.Popup_Push();
                 }
                 else if (MatchMgr.m_MatchState == MatchState.GameClear && Popup_Manager.INSTANCE.popup_stack.Count <= 0)
                 {
-                    Popup_Manager.INSTANCE.popup_index = 17;
+                    Popup_Manager.INSTANCE.popup_index = (int)PopupType.PopupPause;
                     Popup_Manager.INSTANCE.Popup_Push();
                 }
                 break;
@@ -767,8 +767,8 @@ public class UI_ThreeMatch : UI_Base
             //수량이 0개 이하이면 팝업 띄우기
             if (GameMgr.m_GameData.MyItemCnt[(int)c_item] <= 0)
             {
-                Popup_Manager.INSTANCE.popup_index = 15;
-                Popup_Manager.INSTANCE.popup_list[15].GetComponent<ItemBuyPop>().itemkind = (int)c_item;
+                Popup_Manager.INSTANCE.popup_index = (int)PopupType.PopupItemBuy;
+                Popup_Manager.INSTANCE.popup_list[(int)PopupType.PopupItemBuy].GetComponent<ItemBuyPop>().itemkind = (int)c_item;
                 Popup_Manager.INSTANCE.Popup_Push();
                 return;
             }
