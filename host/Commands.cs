@@ -216,7 +216,7 @@ public static class Commands
         if (arg != null)
         {
             Type p = method.GetParameters()[0].ParameterType;
-            args = new object[] { p == typeof(GameObject) ? Find(arg) ?? new GameObject(arg) : (object)int.Parse(arg) };
+            args = new object[] { p == typeof(GameObject) ? Find(arg) ?? new GameObject(arg) : int.Parse(arg) };
         }
         method.Invoke(component, args);
     }

@@ -34,8 +34,7 @@ public class Data : ScriptableObject
     public static T LoadScriptableObject<T>(string path)
     where T : ScriptableObject
     {
-        var type = typeof(T);
-        return Resources.Load<T>(path + "/" + type.ToString());
+        return Resources.Load<T>(path + "/" + typeof(T));
     }
 }
 //----------------------------------------------------------------------

@@ -27,8 +27,7 @@ public static class DataManager
     public static Stage LoadStage(int stage, int set = 0)
     {
         //실제 파일 접근하여 데이터 불러오기
-        Stage csd = DataManager.LoadFromResource<Stage>("Data/Stage/" + stage);
-        return csd;
+        return DataManager.LoadFromResource<Stage>("Data/Stage/" + stage);
     }
 
     /// <summary>
@@ -82,8 +81,7 @@ public static class DataManager
     public static WorldData LoadWorld(int set = 0)
     {
         //게임 데이터 세이브 파일 불러오기
-        WorldData cgd = DataManager.LoadFromResource<WorldData>("Data/Stage/World/WorldData");
-        return cgd;
+        return DataManager.LoadFromResource<WorldData>("Data/Stage/World/WorldData");
     }
     
     /// <summary>
@@ -119,8 +117,7 @@ public static class DataManager
     public static MysteryData LoadMysteryData(int set = 0)
     {
         //미스터리 데이터 파일 불러오기
-        MysteryData msd = DataManager.LoadFromResource<MysteryData>("Data/Stage/Item/MysteryData");
-        return msd;
+        return DataManager.LoadFromResource<MysteryData>("Data/Stage/Item/MysteryData");
     }
 
     /// <summary>
@@ -207,9 +204,7 @@ public static class DataManager
 
         // A missing or non-text asset leaves the as-cast null, and this line then throws
         // NullReferenceException.
-        T textdata = JsonReader.Deserialize<T>(textasset.text);
-
-        return textdata;      
+        return JsonReader.Deserialize<T>(textasset.text);
     }
 
     /// <summary>
@@ -222,11 +217,7 @@ public static class DataManager
     /// <returns></returns>
     public static T LoadFromFile<T>(string path)
     {
-        string temp = JFileMgr.File_Read_String(path);
-
-        T textdata = JsonReader.Deserialize<T>(temp);
-
-        return textdata;
+        return JsonReader.Deserialize<T>(JFileMgr.File_Read_String(path));
     }
 
     /// <summary>
@@ -239,9 +230,7 @@ public static class DataManager
     public static void SaveToFile<T>(string path, T _obj)
     {
         // Stored as JSON text; LoadFromFile reverses it with JsonReader.
-        string temp = JsonWriter.Serialize(_obj);
-
-        JFileMgr.File_Create_String(path, temp.ToString());
+        JFileMgr.File_Create_String(path, JsonWriter.Serialize(_obj));
     }
 
     /// <summary>
@@ -288,9 +277,7 @@ public static class DataManager
     public static void SaveToPlayerPrefs<T>(string key, T _obj)
     {
         // Same JSON form that LoadFromPlayerPrefs expects, under the same key.
-        string temp = JsonWriter.Serialize(_obj);
-
-        SecurityPlayerPrefs.SetString(key, temp);
+        SecurityPlayerPrefs.SetString(key, JsonWriter.Serialize(_obj));
     }
 
     /// <summary>
@@ -301,9 +288,7 @@ public static class DataManager
     /// <returns></returns>
     public static T Deserialize<T>(string data)
     {
-        T temp = JsonReader.Deserialize<T>(data);
-
-        return temp;
+        return JsonReader.Deserialize<T>(data);
     }
 
     /// <summary>

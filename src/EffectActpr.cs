@@ -50,7 +50,7 @@ public class EffectActpr : WorldObjectAnimation
             {
                 // A looping effect gets its own copy of the shared actor, so several looping
                 // effects can play at once without fighting over one object.
-                AnimationActor = Instantiate(AnimationManager.EffectActors[EffectName]) as MyTweenerActor;
+                AnimationActor = Instantiate(AnimationManager.EffectActors[EffectName]);
             }
             else
             {

@@ -580,11 +580,7 @@ public class GameData
 
         {
 
-            int key = 0;
-
-
-
-            SSD tempSSD = null;
+            int stage = 0;
 
 
 
@@ -600,15 +596,11 @@ public class GameData
 
             {
 
-                key++;
+                stage++;
 
 
 
-                tempSSD = SSD_GetData(key);
-
-
-
-                result.Append(tempSSD.BestStartCnt.ToString());
+                result.Append(SSD_GetData(stage).BestStartCnt.ToString());
 
             }
 
@@ -632,9 +624,7 @@ public class GameData
 
                 // For example, the character '3' becomes 3. An empty or missing string sets
                 // nothing.
-                int count = (int)(BestStartData[i - 1] - '0');
-
-                SetBestStarCount(i, count, true);
+                SetBestStarCount(i, BestStartData[i - 1] - '0', true);
 
             }
 

@@ -203,8 +203,6 @@ public class GameManager : MonoBehaviour
     {
         try
         {
-            string ntpServer = NtpServer;
-
             // NTP message size - 16 bytes of the digest (RFC 2030)
             var ntpData = new byte[48];
 
@@ -212,7 +210,7 @@ public class GameManager : MonoBehaviour
             ntpData[0] = 0x1B; //LI = 0 (no warning), VN = 3 (IPv4 only), Mode = 3 (Client Mode)
             // Only the first resolved address is tried; an empty list throws and ends in the catch
             // branch.
-            var addresses = Dns.GetHostEntry(ntpServer).AddressList;
+            var addresses = Dns.GetHostEntry(NtpServer).AddressList;
 
             //The UDP port number assigned to NTP is 123
             var ipEndPoint = new IPEndPoint(addresses[0], 123);

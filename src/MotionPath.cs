@@ -52,14 +52,6 @@ public class MotionPath : MonoBehaviour
         return transform.position + transform.rotation * Vector3.Scale(local, transform.lossyScale);
     }
 
-    /// <summary>World-space unit normal (the tangent turned left) at share u of the length.</summary>
-    public Vector3 NormalOnNormalizedPath(float u)
-    {
-        int i = Segment(u, out float f);
-        Vector3 d = transform.rotation * Vector3.Scale(m_Samples[i + 1] - m_Samples[i], transform.lossyScale);
-        return new Vector3(-d.y, d.x, 0f).normalized;
-    }
-
     public void Rebuild_Truck()
     {
         Rebuild();

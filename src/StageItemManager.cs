@@ -316,7 +316,7 @@ public class StageItemManager : MonoBehaviour
         arrivedeffect.gameObject.SetActive(false);
         arrivedeffect.Stop();
         laststageitemhck();
-        if ((bool)GameManager.Instance.newstageclear)
+        if (GameManager.Instance.newstageclear)
         {
             if (!playExitchk)
             {
@@ -355,7 +355,7 @@ public class StageItemManager : MonoBehaviour
         int cameraPart = 0;
         for (int i = 0; i < part.Length; i++)
         {
-            if ((float)GameManager.Instance.WorldCamera.transform.localPosition.y > part[i].transform.localPosition.y)
+            if (GameManager.Instance.WorldCamera.transform.localPosition.y > part[i].transform.localPosition.y)
             {
                 cameraPart = i;
                 continue;
@@ -386,7 +386,7 @@ public class StageItemManager : MonoBehaviour
             int cameraPart = 0;
             for (int i = 0; i < part.Length; i++)
             {
-                if ((float)GameManager.Instance.WorldCamera.transform.localPosition.y > part[i].transform.localPosition.y)
+                if (GameManager.Instance.WorldCamera.transform.localPosition.y > part[i].transform.localPosition.y)
                 {
                     cameraPart = i;
                     continue;
@@ -418,7 +418,7 @@ public class StageItemManager : MonoBehaviour
         {
             // The off-screen truck marker shows when the truck is more than 600 local units above
             // or below the camera.
-            if (Mathf.Abs(Character.transform.localPosition.y - (float)GameManager.Instance.WorldCamera.transform.localPosition.y) > 600f)
+            if (Mathf.Abs(Character.transform.localPosition.y - GameManager.Instance.WorldCamera.transform.localPosition.y) > 600f)
             {
                 WorldMapUI.instance.mytruckpostion.gameObject.SetActive(true);
             }
@@ -443,7 +443,7 @@ public class StageItemManager : MonoBehaviour
         float u = motionPath[CurrentPart].GetNormalizedUV(motionPath[CurrentPart].stageindex[CurrentStage]);
         Vector3 pos = motionPath[CurrentPart].PointOnNormalizedPath(u);
         Character.gameObject.SetActive(true);
-        if ((bool)GameManager.Instance.newstageclear)
+        if (GameManager.Instance.newstageclear)
         {
             pos += new Vector3(0.02f, 0.23f, 0f);
         }
@@ -454,7 +454,6 @@ public class StageItemManager : MonoBehaviour
         Character.transform.position = pos;
         worldmap.transform.position = Vector3.zero;
         float posy = Character.transform.position.y + 0.2f;
-        float posy2 = Character.transform.localPosition.y;
         // For the first four stages of the first part, the camera stays at a fixed bottom position
         // instead of following the truck.
         if (CurrentPart == 0 && CurrentStage < 4)
@@ -481,7 +480,7 @@ public class StageItemManager : MonoBehaviour
             float u = motionPath[CurrentPart].GetNormalizedUV(motionPath[CurrentPart].stageindex[CurrentStage]);
             Vector3 pos = motionPath[CurrentPart].PointOnNormalizedPath(u);
             Character.gameObject.SetActive(true);
-            if ((bool)GameManager.Instance.newstageclear)
+            if (GameManager.Instance.newstageclear)
             {
                 pos += new Vector3(0.02f, 0.23f, 0f);
             }
@@ -492,7 +491,6 @@ public class StageItemManager : MonoBehaviour
             Character.transform.position = pos;
             worldmap.transform.position = Vector3.zero;
             float posy = Character.transform.position.y + 0.2f;
-            float posy2 = Character.transform.localPosition.y;
             if (CurrentPart == 0 && CurrentStage < 4)
             {
                 GameManager.Instance.WorldCamera.transform.position = new Vector3(0f, -0.2f, 0f);
@@ -588,7 +586,6 @@ public class StageItemManager : MonoBehaviour
     private IEnumerator moveCharacter()
     {
         GameManager.Instance.m_isTouch = false;
-        float s1 = 1f / (StageCount[CurrentPart] - 1f);
         float dur = 1f;
         float t = 0f;
         float tVal = 0f;
@@ -609,7 +606,6 @@ public class StageItemManager : MonoBehaviour
             // points, not in distance.
             tVal = currentlength + tDelta * t / dur;
             Vector3 pos = motionPath[CurrentPart].PointOnNormalizedPath(tVal);
-            Vector3 norm = motionPath[CurrentPart].NormalOnNormalizedPath(tVal);
             Character.transform.position = pos;
             yield return null;
         }

@@ -55,15 +55,14 @@ namespace DG.Tweening
             double full = FullDuration;
             if (t > full) t = full;
             if (!m_Started) { m_Started = true; Startup(); }
-            double local = t;
-            int loop = 0;
-            double inLoop = local;
+            int loop;
+            double inLoop;
             if (m_Duration > 0f)
             {
-                loop = (int)Math.Floor(local / m_Duration + 1e-9);
-                inLoop = local - (double)loop * m_Duration;
+                loop = (int)Math.Floor(t / m_Duration + 1e-9);
+                inLoop = t - (double)loop * m_Duration;
                 if (Loops >= 0 && loop >= Loops) { loop = Loops - 1; inLoop = m_Duration; }
-                if (inLoop < 1e-9 && loop > 0 && local >= full - 1e-9) { loop--; inLoop = m_Duration; }
+                if (inLoop < 1e-9 && loop > 0 && t >= full - 1e-9) { loop--; inLoop = m_Duration; }
             }
             else { inLoop = 0; loop = Math.Max(0, Loops - 1); }
             float f = m_Duration > 0f ? (float)(inLoop / m_Duration) : 1f;
@@ -90,8 +89,7 @@ namespace DG.Tweening
 
         internal override void Apply(int loop, float fraction, double inLoop)
         {
-            float p = Easing.Evaluate(m_Ease == Ease.Unset ? DOTween.defaultEaseType : m_Ease, fraction);
-            m_Apply(p);
+            m_Apply(Easing.Evaluate(m_Ease == Ease.Unset ? DOTween.defaultEaseType : m_Ease, fraction));
         }
     }
 

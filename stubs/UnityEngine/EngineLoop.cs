@@ -54,8 +54,7 @@ namespace UnityEngine
                 if (!b.m_Started && b.m_Live && !b.m_Destroyed)
                 {
                     b.m_Started = true;
-                    object r = SendLife(b, "Start");
-                    if (r is System.Collections.IEnumerator e) b.StartCoroutine(e);
+                    if (SendLife(b, "Start") is System.Collections.IEnumerator e) b.StartCoroutine(e);
                 }
             foreach (MonoBehaviour b in behaviours) if (b.m_Started && b.m_Live && !b.m_Destroyed) SendLife(b, "Update");
             foreach (Coroutine c in s_Coroutines.ToArray()) if (!c.m_Done && !(c.m_Wait is WaitForEndOfFrame) && c.Ready()) c.Advance();
