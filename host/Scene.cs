@@ -456,7 +456,7 @@ public static class Scene
                 {
                     f.SetValue(c, Obj(f.Name, c.gameObject).transform);
                 }
-                else if (IsWidget(ft))
+                else if (IsEngineOrWidget(ft))
                 {
                     f.SetValue(c, Obj(f.Name, c.gameObject).AddComponent(ft));
                 }
@@ -473,7 +473,7 @@ public static class Scene
         return c;
     }
 
-    static bool IsWidget(Type t)
+    static bool IsEngineOrWidget(Type t)
     {
         return typeof(Component).IsAssignableFrom(t) && !typeof(MonoBehaviour).IsAssignableFrom(t)
             || typeof(UIWidget).IsAssignableFrom(t) || t == typeof(UIPanel) || t == typeof(UIAnchor) || t == typeof(UIButton)

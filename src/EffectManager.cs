@@ -40,7 +40,7 @@ public class EffectManager : MonoBehaviour
         GetItemEffect().BrustEffect(pos, color);
     }
 
-    /// <summary>Burst without piece debris (mystery pieces); the name is spelled as the callers spell it.</summary>
+    /// <summary>Burst without piece debris (mystery pieces).</summary>
     public void BrustEffet_NotPiece(Vector3 pos, ColorType color)
     {
         GetItemEffect().BrustEffect_NotPiece(pos, color);

@@ -767,9 +767,9 @@ public class GameData
 
 
         // Stage count per part. A stage beyond its part's size rolls into the next part.
-        int[] ss = { 50, 50, 100, 100, 50, 50, 100 };
+        int[] partStageCount = { 50, 50, 100, 100, 50, 50, 100 };
 
-        for (int i = 0; i < ss.Length; i++)
+        for (int i = 0; i < partStageCount.Length; i++)
 
         {
 
@@ -780,13 +780,13 @@ public class GameData
                 // Strictly greater, so a stage equal to the size stays put. Because the loop runs
                 // upward, rollover cascades: part 0 stage 160 becomes part 1 stage 110, then part
                 // 2 stage 60. Parts from 7 upward are never adjusted.
-                if (CurrentStage > ss[i])
+                if (CurrentStage > partStageCount[i])
 
                 {
 
                     CurrentPart++;
 
-                    CurrentStage -= ss[i];
+                    CurrentStage -= partStageCount[i];
 
                 }
 

@@ -275,7 +275,7 @@ public class JellyMon : Item
 		// Pulled one unit toward the camera so it draws above the board while flying.
 		m_BrustJellyMon.transform.position += new Vector3(0, 0, -1 );
 
-		var StartPos = bd.transform.position + new Vector3(0, 0, -1 );
+		var TargetPos = bd.transform.position + new Vector3(0, 0, -1 );
 
 		var seq = DOTween.Sequence();
 		// Grows to double size over the first half and shrinks back over the second, while it
@@ -283,7 +283,7 @@ public class JellyMon : Item
 		seq.Insert( 0.0f, m_BrustJellyMon.transform.DOScale( 2.0f, 0.5f ).SetEase( Ease.OutCubic ) );
 		seq.Insert( 0.5f, m_BrustJellyMon.transform.DOScale( 1f, 0.5f ).SetEase( Ease.InCubic ) );
 			
-		seq.Insert( 0.0f, m_BrustJellyMon.transform.DOMove( StartPos, 1f ).SetEase( Ease.Linear ) );
+		seq.Insert( 0.0f, m_BrustJellyMon.transform.DOMove( TargetPos, 1f ).SetEase( Ease.Linear ) );
 
 		seq.OnComplete( 
 		()=>

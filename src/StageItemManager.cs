@@ -85,7 +85,7 @@ public class StageItemManager : MonoBehaviour
         // position on a path to its control point index, and StageCount holds how many stage
         // points each path has.
         StageCount = new int[motionPath.Length];
-        int num = 0;
+        int stagePointCount = 0;
         for (int i = 0; i < motionPath.Length; i++)
         {
             motionPath[i].stageindex = new int[motionPath[i].controlPoints.Length];
@@ -95,14 +95,13 @@ public class StageItemManager : MonoBehaviour
                 {
                     motionPath[i].stageindex[StageCount[i]] = j;
                     StageCount[i]++;
-                    num++;
+                    stagePointCount++;
                 }
             }
         }
         // Each path's last stage point is not a playable stage of its own, so one point is dropped
         // per path. Example: paths with 6 and 5 stage points give MaxStage = 11 - 2 = 9.
-        num -= motionPath.Length;
-        MaxStage = num;
+        MaxStage = stagePointCount - motionPath.Length;
     }
 
     public void Init()
@@ -160,7 +159,7 @@ public class StageItemManager : MonoBehaviour
         TotalStage.Clear();
         string sprite = string.Empty;
         int totalCount = 0;
-        bool isStageStar = false;
+        bool isAheadOfCurrent = false;
         for (int i = 0; i < motionPath.Length; i++)
         {
             for (int j = 0; j < motionPath[i].controlPoints.Length; j++)
@@ -198,17 +197,17 @@ public class StageItemManager : MonoBehaviour
                             stageItem.NeedStar = Singleton<TableDataManager>.Instance.m_GateWayStage.Find((GateWayStage r) => r.stage == stageItem.StageNumber + 1).star;
                             GateWayStage.Add(stageItem);
                         }
-                        isStageStar = false;
+                        isAheadOfCurrent = false;
                         // Stages beyond the current one show the "go" sprite and skip the star and
                         // mission lookup. The flag stays false for cleared stages because it is
                         // reset only in this branch.
                         if (stageItem.StageNumber > TotalnowStage)
                         {
-                            isStageStar = true;
+                            isAheadOfCurrent = true;
                             sprite = "go";
                         }
                     }
-                    if (!isStageStar)
+                    if (!isAheadOfCurrent)
                     {
                         if (GameManager.Instance.m_GameData.GetBestStarCount(stageItem.StageNumber + 1) > 0)
                         {

@@ -954,21 +954,21 @@ public class UI_ThreeMatch : UI_Base
 
     public IEnumerator Co_Hammer_Scene(Board board, Action ability)
     {
-        var pps = ObjectPool.Instance.GetObject<Animation>(PF_Cash_Hammer, this.transform);
-        pps.transform.localScale = new Vector3(1f, 1f, 1f);
+        var anim = ObjectPool.Instance.GetObject<Animation>(PF_Cash_Hammer, this.transform);
+        anim.transform.localScale = new Vector3(1f, 1f, 1f);
         Vector3 screenpos = GameManager.Instance.MatchCamera.WorldToScreenPoint(board.transform.position);
         Vector3 uipos = GameManager.Instance.UICamera.ScreenToWorldPoint(screenpos);
-        pps.transform.position = new Vector3(uipos.x, uipos.y, 0);
-        pps.transform.localPosition += new Vector3(300f, -150f, 0f);
-        pps.Play();
+        anim.transform.position = new Vector3(uipos.x, uipos.y, 0);
+        anim.transform.localPosition += new Vector3(300f, -150f, 0f);
+        anim.Play();
         yield return new WaitForSeconds(0.55f);
         EffectManager.Instance.HammerEffect(board.transform.position);
         ability();
-        while (pps.isPlaying)
+        while (anim.isPlaying)
         {
             yield return null;
         }
-        ObjectPool.Instance.Restore(pps.gameObject);
+        ObjectPool.Instance.Restore(anim.gameObject);
     }
 
     public IEnumerator Co_Bomb_Scene(Board board, Action ability)
@@ -991,29 +991,29 @@ public class UI_ThreeMatch : UI_Base
 
     public IEnumerator Co_Thunder_Scene(Board board, Action ability)
     {
-        var pps = ObjectPool.Instance.GetObject<Animation>(PF_Cash_Thunder, this.transform);
-        pps.transform.localScale = new Vector3(1f, 1f, 1f);
+        var anim = ObjectPool.Instance.GetObject<Animation>(PF_Cash_Thunder, this.transform);
+        anim.transform.localScale = new Vector3(1f, 1f, 1f);
         Vector3 screenpos = GameManager.Instance.MatchCamera.WorldToScreenPoint(board.transform.position);
         Vector3 uipos = GameManager.Instance.UICamera.ScreenToWorldPoint(screenpos);
-        pps.transform.position = new Vector3(uipos.x, uipos.y, 0);
-        pps.transform.localPosition += new Vector3(0f, 15f, 0f);
-        pps.Play();
+        anim.transform.position = new Vector3(uipos.x, uipos.y, 0);
+        anim.transform.localPosition += new Vector3(0f, 15f, 0f);
+        anim.Play();
         Singleton<SoundManager>.Instance.PlayEffect("popup");
-        yield return new WaitUntil(()=>!pps.isPlaying);
+        yield return new WaitUntil(()=>!anim.isPlaying);
         Singleton<SoundManager>.Instance.PlayEffect("tm");
         ability();
-        ObjectPool.Instance.Restore(pps.gameObject);
+        ObjectPool.Instance.Restore(anim.gameObject);
     }
     #endregion
     #region JellyMon_Method
-    public void TextSetVisible(bool var)
+    public void TextSetVisible(bool visible)
     {
     }
 
-    public void JellyMon_Select(bool var)
+    public void JellyMon_Select(bool active)
     {
-        UI_Block.SetActive(var);
-        UI_JellyMonText.SetActive(var);
+        UI_Block.SetActive(active);
+        UI_JellyMonText.SetActive(active);
     }
     #endregion
 }
