@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J16 and J17: the world map's animations after OnPlay, the shared effect actors, and DataManager's
+/// The world map's animations after OnPlay, the shared effect actors, and DataManager's
 /// files.
 /// </summary>
 public class AnimationTests

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J1: the boot, and the rules it rests on (saved keys, the part roll-over).
+/// The boot, and the rules it rests on (saved keys, the part roll-over).
 /// </summary>
 public class BootTests
 {

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J5: the hammer, bomb and lightning on a tapped cell, their unlocks, and buying more in ItemBuyPop.
+/// The hammer, bomb and lightning on a tapped cell, their unlocks, and buying more in ItemBuyPop.
 /// </summary>
 public class CashItemTests
 {

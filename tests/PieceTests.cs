@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J3, J4: the special pieces, swapped pairs and piece kinds on stages 3 to 10, then the rules they
+/// The special pieces, swapped pairs and piece kinds on stages 3 to 10, then the rules they
 /// rest on (which shape makes which special, chains).
 /// </summary>
 public class PieceTests

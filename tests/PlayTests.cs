@@ -1,10 +1,9 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J2: playing a stage, and the rules it rests on (swap back, fall and refill, combo score, move
+/// Playing a stage, and the rules it rests on (swap back, fall and refill, combo score, move
 /// warning, shuffle, fail and retry).
 /// </summary>
 public class PlayTests

@@ -4,13 +4,13 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J7, J8, J9, J11: pause, options, language and the popups with the back key, then the rules they
+/// Pause, options, language and the popups with the back key, then the rules they
 /// rest on (one-shot actions, TwoButton's back, the GDPR branch, a late replay counting a fail).
 /// </summary>
 public class PopupTests
 {
-    /// <summary>The second launch: the world map.</summary>
-    static GameRun Map()
+    /// <summary>The second launch: the world map with the options popup open.</summary>
+    static GameRun MapWithOptions()
     {
         GameRun run = new GameRun();
         run.Run("wait 5");
@@ -57,7 +57,7 @@ public class PopupTests
     [Fact]
     public void OptionTogglesAreSavedAndTheSupportMailOpens()
     {
-        GameRun run = Map();
+        GameRun run = MapWithOptions();
         string printed = Printed(() => run.Run("click OptionPop.NotificationSetting", "click OptionPop.Support"));
         Assert.Contains("[IGAWorks] notification off", printed);
         Assert.Contains("OpenURL: mailto:support@samplestudio.example?subject=", printed);
@@ -71,7 +71,7 @@ public class PopupTests
     [Fact]
     public void TheCouponPaysOnceAndAWrongOneSaysSo()
     {
-        GameRun run = Map();
+        GameRun run = MapWithOptions();
         int gold = GameRun.Game.m_GameData.MyGold;
         string screen = run.Run("type lb_InputField JW2017", "click OptionPop.CpApply", "show");
         Assert.Contains("PopupOption/lb_InputField: Wrong coupon", screen);
@@ -92,7 +92,7 @@ public class PopupTests
     [Fact]
     public void ALanguageSwitchChangesEveryOpenLabelAndIsKept()
     {
-        GameRun run = Map();
+        GameRun run = MapWithOptions();
         string screen = run.Run("click OptionPop.LanguageClick", "wait 1", "click LanguagePop.de_Click", "show");
         Assert.Contains("PopupLanguage/titletxt: Sprache", screen);
         Assert.Contains("PopupOption/title: Optionen", screen);
@@ -107,7 +107,7 @@ public class PopupTests
     [Fact]
     public void TheBackKeyClosesOnlyTheTopPopup()
     {
-        GameRun run = Map();
+        GameRun run = MapWithOptions();
         string screen = run.Run("click OptionPop.LanguageClick", "wait 1", "back", "wait 1", "show");
         Assert.Contains("popup: PopupOption", screen);
         Assert.DoesNotContain("popup: PopupLanguage", screen);
@@ -120,7 +120,7 @@ public class PopupTests
     [Fact]
     public void TheOkActionRunsOnceAndTwoButtonsBackClosesWithoutIt()
     {
-        GameRun run = Map();
+        GameRun run = MapWithOptions();
         int ok = 0, close = 0;
         OneButtonPopup.OKButtonAction = () => ok++;
         Popup_Manager.INSTANCE.popup_index = (int)PopupType.PopupOneButton;
@@ -155,7 +155,7 @@ public class PopupTests
     [Fact]
     public void PrivacyOpensTheDataPrivacyAddressInAGdprCountryElseThePolicy()
     {
-        GameRun run = Map();
+        GameRun run = MapWithOptions();
         Native_Brige.Country = "DE";
         string printed = Printed(() => run.Run("click OptionPop.PrivacyPolicy", "wait 1"));
         Native_Brige.Country = "US";

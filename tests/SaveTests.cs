@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J13 to J15: progress kept over a restart, the cloud save, achievements and leaderboards, then the
+/// Progress kept over a restart, the cloud save, achievements and leaderboards, then the
 /// rules (stars after a cloud load, achievement tiers, hot-time windows, the mission day).
 /// </summary>
 public class SaveTests

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J12: stage 1's tutorial on a first launch, and the rules it rests on (Skip, the seeded drops, the
+/// Stage 1's tutorial on a first launch, and the rules it rests on (Skip, the seeded drops, the
 /// swap hook of a touch page).
 /// </summary>
 public class TutorialTests

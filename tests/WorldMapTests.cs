@@ -2,21 +2,21 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J6 and J10: the world map's stage buttons, the truck, gold boxes and gateways, and the daily
+/// The world map's stage buttons, the truck, gold boxes and gateways, and the daily
 /// mission.
 /// </summary>
 public class WorldMapTests
 {
     /// <summary>
-    /// A second launch on the world map, with the stages before the given one cleared.
+    /// A second launch on the world map, with the first given number of stages cleared.
     /// </summary>
-    static GameRun Map(int stage, int stars)
+    static GameRun Map(int cleared, int stars)
     {
         GameRun run = new GameRun();
         run.Run("wait 5");
-        SecurityPlayerPrefs.SetInt("CurrentStage", stage);
+        SecurityPlayerPrefs.SetInt("CurrentStage", cleared);
         SecurityPlayerPrefs.SetInt("MyStar", stars);
-        SecurityPlayerPrefs.SetString("BestStartData", new string('3', stage));
+        SecurityPlayerPrefs.SetString("BestStartData", new string('3', cleared));
         run = run.Restart();
         run.Run("wait 5");
         return run;
