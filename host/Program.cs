@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 
 /// <summary>
 /// The start: builds the scene, then runs frames and reads one command a line from standard input.
