@@ -54,12 +54,12 @@ public class PieceTests
 
     static bool RowEmpty(string[] rows, int y)
     {
-        return Enumerable.Range(0, 9).All(x => Cell(rows, x, y) == "..");
+        return Enumerable.Range(0, MatchDefine.MaxX).All(x => Cell(rows, x, y) == "..");
     }
 
     static bool ColumnEmpty(string[] rows, int x)
     {
-        return Enumerable.Range(0, 9).All(y => Cell(rows, x, y) == "..");
+        return Enumerable.Range(0, MatchDefine.MaxY).All(y => Cell(rows, x, y) == "..");
     }
 
     [Fact]
@@ -101,7 +101,8 @@ public class PieceTests
         // 5,4 is red.
         string screen = Until(run, rows => !rows.Any(r => r.Contains("R.")));
         string[] after = PlayTests.BoardLines(screen);
-        Assert.All(Enumerable.Range(0, 81).Where(i => Cell(before, i % 9, i / 9) == "R."), i => Assert.Equal("..", Cell(after, i % 9, i / 9)));
+        Assert.All(Enumerable.Range(0, MatchDefine.MaxX * MatchDefine.MaxY).Where(i => Cell(before, i % MatchDefine.MaxX, i / MatchDefine.MaxX) == "R."),
+            i => Assert.Equal("..", Cell(after, i % MatchDefine.MaxX, i / MatchDefine.MaxX)));
         Assert.DoesNotContain("Goal1/m_Label", run.Run("wait 3", "show"));
         Assert.Empty(EngineLoop.Exceptions);
     }
@@ -180,7 +181,8 @@ public class PieceTests
         // lands on 1,1, falling onto the cleared 1,2.
         screen = run.Run("wait 3", "show");
         string[] rows = PlayTests.BoardLines(screen);
-        Assert.Equal(new[] { "1,2" }, Enumerable.Range(0, 81).Where(i => Cell(rows, i % 9, i / 9)[1] == 'J').Select(i => i % 9 + "," + i / 9));
+        Assert.Equal(new[] { "1,2" }, Enumerable.Range(0, MatchDefine.MaxX * MatchDefine.MaxY).Where(i => Cell(rows, i % MatchDefine.MaxX, i / MatchDefine.MaxX)[1] == 'J')
+            .Select(i => i % MatchDefine.MaxX + "," + i / MatchDefine.MaxX));
         Assert.DoesNotContain("JellyMon full", screen);
         Assert.True(Score(screen) >= score + 8 * 20);
         Assert.Empty(EngineLoop.Exceptions);

@@ -43,7 +43,7 @@ public class PlayTests
         }
         Board.isTutorialSeed = true;
         Board.List_Seed.Clear();
-        Board.List_Seed.AddRange(Enumerable.Range(0, 81).Select(i => i % 2 == 0 ? ColorType.BLUE : ColorType.GREEN));
+        Board.List_Seed.AddRange(Enumerable.Range(0, MatchDefine.MaxX * MatchDefine.MaxY).Select(i => i % 2 == 0 ? ColorType.BLUE : ColorType.GREEN));
     }
 
     /// <summary>
@@ -51,8 +51,8 @@ public class PlayTests
     /// </summary>
     public static string[] BoardLines(string screen)
     {
-        string[] lines = screen.Split('\n').Select(l => l.TrimEnd('\r')).Where(l => l.Length == 26 && l.Split(' ').Length == 9).ToArray();
-        return lines.Skip(lines.Length - 9).ToArray();
+        string[] lines = screen.Split('\n').Select(l => l.TrimEnd('\r')).Where(l => l.Length == 26 && l.Split(' ').Length == MatchDefine.MaxX).ToArray();
+        return lines.Skip(lines.Length - MatchDefine.MaxY).ToArray();
     }
 
     [Fact]

@@ -33,14 +33,14 @@ public class WorldMapTests
         {
             string best = null;
             int most = 0;
-            for (int y = 0; y < 9; y++)
+            for (int y = 0; y < MatchDefine.MaxY; y++)
             {
-                for (int x = 0; x < 9; x++)
+                for (int x = 0; x < MatchDefine.MaxX; x++)
                 {
                     foreach ((int dx, int dy, string dir) in new[] { (1, 0, "right"), (0, 1, "down") })
                     {
                         string[,] b = Board();
-                        if (x + dx > 8 || y + dy > 8)
+                        if (x + dx >= MatchDefine.MaxX || y + dy >= MatchDefine.MaxY)
                         {
                             continue;
                         }
@@ -61,10 +61,10 @@ public class WorldMapTests
 
     static string[,] Board()
     {
-        string[,] b = new string[9, 9];
-        for (int y = 0; y < 9; y++)
+        string[,] b = new string[MatchDefine.MaxX, MatchDefine.MaxY];
+        for (int y = 0; y < MatchDefine.MaxY; y++)
         {
-            for (int x = 0; x < 9; x++)
+            for (int x = 0; x < MatchDefine.MaxX; x++)
             {
                 b[x, y] = Commands.Cell(MatchManager.Instance.GetBoard(x, y));
             }
@@ -83,7 +83,8 @@ public class WorldMapTests
             int n = 1;
             for (int s = -1; s <= 1; s += 2)
             {
-                for (int i = x + s * dx, j = y + s * dy; i >= 0 && i < 9 && j >= 0 && j < 9 && "ORYPBG".IndexOf(b[x, y][0]) >= 0 && b[i, j][0] == b[x, y][0]; i += s * dx, j += s * dy)
+                for (int i = x + s * dx, j = y + s * dy; i >= 0 && i < MatchDefine.MaxX && j >= 0 && j < MatchDefine.MaxY
+                    && "ORYPBG".IndexOf(b[x, y][0]) >= 0 && b[i, j][0] == b[x, y][0]; i += s * dx, j += s * dy)
                 {
                     n++;
                 }
