@@ -514,8 +514,8 @@ public class StageItemManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns false, and shows the gateway popup, when the next stage is a gateway that needs more stars
-    /// than the player has. If there is no next stage or no gateway, it returns true.
+    /// Returns false, and shows the gateway popup, when the next stage is a gateway that needs more
+    /// stars than the player has. If there is no next stage or no gateway, it returns true.
     /// </summary>
     public bool GateWayChk()
     {
